@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class BLClickPopNo : MonoBehaviour {
+
+	public clickPopViewButton clickDelegate;
+	
+	// Use this for initialization
+	void Start () {
+		
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	void OnClick ()
+	{
+		if (clickDelegate != null){
+			clickDelegate(false);
+		}
+	}
+}

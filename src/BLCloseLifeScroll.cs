@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BLCloseLifeScroll : MonoBehaviour {
+	
+	public GameObject lifeScroll;
+	
+	void OnClick () {
+		NGUITools.Destroy(lifeScroll);
+	}
+}

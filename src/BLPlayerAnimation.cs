@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class BLPlayerAnimation : MonoBehaviour 
+{
+	void Start () 
+	{
+		
+	}
+	
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class BLShowStage : MonoBehaviour {
+	
+    public GameObject prefabStage;
+	
+	void Start(){
+		
+	}
+	
+	void Update () {
+
+	}
+	
+	/// <summary>
+	/// A new stage view is made on each click under the object named Panel.
+	/// </summary>
+	void OnClick(){
+		GameObject prefabInst = (GameObject)Instantiate(prefabStage);
+		prefabInst.transform.parent = GameObject.Find("Panel").transform;            
+		prefabInst.transform.localScale = new Vector3(1f, 1f, 1f); 
+		prefabInst.transform.localPosition = new Vector3(0, 0, -2); 
+	}
+}
