@@ -1,4 +1,16 @@
+global using loginDidFinish = BLInterfaceLogin.loginDidFinish;
 using UnityEngine;
+
+public delegate void askLifeDidFinish(BLInterface net, BLRcv result);
+public delegate void sendLifeDidFinish(BLInterface net, BLRcv result);
+public delegate void confirmLifeDidFinish(BLInterface net, BLRcvLifeConfirms result);
+public delegate void lifeRequestsDidFinish(BLInterface net, BLRcvLives result);
+public delegate void lifeReceivesDidFinish(BLInterface net, BLRcvLives result);
+public delegate void uploadScoreDidFinish(BLInterface net, BLRcv result);
+public delegate void getLevelRankingDidFinish(BLInterface net, BLRcvLevelRanking result);
+public delegate void verifyDidFinish(BLInterface net, BLRcvIapVerify result);
+public delegate void uploadTokenDidFinish(BLInterface net, BLRcv result);
+public delegate void bindFacebookDidFinish(BLInterface net, BLRcvFacebookBind result);
 
 /// <summary>
 /// RequestID is a settable number with no fixed meaning in this file.
@@ -89,6 +101,8 @@ public class BLInterfaceGift : BLInterface {
 }
 
 public class BLInterfaceLogin : BLInterface {
+
+    public delegate void loginDidFinish(BLInterface net, BLRcvLogin result);
 
     BLTransformLogin transform;
     public loginDidFinish loginDelegate;

@@ -260,7 +260,7 @@ public class BLJudgment : MonoBehaviour
         ClearBall();
         if(false == isInStarFunction)
         {
-        	if(guideState == BLGuideState.FingerMove)
+        	if(guideState == BLGuideState.NotGuideMode)
         	{
         	    playerShoot.PrepareBall();
         	}
@@ -312,7 +312,7 @@ public class BLJudgment : MonoBehaviour
 			UpdateEnergy();
 		}
 		
-        if(guideState == BLGuideState.FingerMove)
+        if(guideState == BLGuideState.NotGuideMode)
         {
             if(isTimePaused == false && isGameOver == false && false == isGamePaused && Application.platform != RuntimePlatform.OSXEditor)
             {
@@ -488,7 +488,7 @@ public class BLJudgment : MonoBehaviour
             return;
         }
 
-		if(guideState == BLGuideState.FingerMove)                    
+		if(guideState == BLGuideState.NotGuideMode)                    
 		{
             isGameOver2 = true;
         }

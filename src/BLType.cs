@@ -118,3 +118,30 @@ public class BLType
 {
 	
 }
+
+public enum BLTypeDevice { deviceIOS, deviceAndroid }
+
+public enum BLTypeIapVerify { iapVerifyFailed, iapVerifySuccess }
+
+public enum BLTypeIapGoods { goodsLife, goodsSpecialLevel, goodsExtraChance, goodsBall }
+
+public enum BLStatus { ERROR, OK, statusSuccess = OK }
+
+public enum BLGameMode { LimitedTime, LimitedBall, LimitedTimeAndBall, LimitedTimeAndMiss, LimitedBallAndMiss }
+
+public enum BLOperateMode { Strength, Direction }
+
+public enum BLGuideMode { Strength, Direction }
+
+/// <summary>
+/// None, NotGuideMode and GuideOver are one value: not in the guide.
+/// </summary>
+public enum BLGuideState { None, NotGuideMode = None, GuideOver = None, FingerMove, PlayerTry, TryResult }
+
+public enum BLShootState { CarryOn, FinalResult, OverResult }
+
+public enum BLShootResult { NoneScore, CommonScore, PerfectScore }
+
+public enum BLBallType { CommonBall, DeathBall, DoubleBall }
+
+public enum BLPurchaseOccasion { GameLose, ShowLoseView }

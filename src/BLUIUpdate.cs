@@ -321,8 +321,8 @@ public class BLUIUpdate : MonoBehaviour
 		if (judgment.guideState != BLGuideState.NotGuideMode) {
 			if (judgment.guideMode == BLGuideMode.Strength) {
 			} else if (judgment.guideMode == BLGuideMode.Direction) {
-				Vector3 temp = hand.localPosition;
-				hand.localPosition = new Vector3 (-180f, temp.y, temp.z);
+				Vector3 handPos = hand.localPosition;
+				hand.localPosition = new Vector3 (-180f, handPos.y, handPos.z);
 			}
 		} else {
 			handSprite.enabled = false;
