@@ -30,7 +30,7 @@ namespace UnityEngine
 			Time.time = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
 			Screen.width = 640; Screen.height = 960;
 			Random.rng = new System.Random(1);
-			SceneLoaded = null; Language = SystemLanguage.English; HasQuit = false;
+			SceneLoaded = null; Language = SystemLanguage.English; HasQuit = false; Application.loadedLevelName = "";
 			DeviceId = "device-1"; DeviceModel = "Stand-in Phone";
 			PersistentDataPath = persistentDataPath; DataPath = dataPath;
 			OpenedURLs.Clear(); Log.Clear(); Errors.Clear();
