@@ -17,7 +17,10 @@ public abstract class GameTest : IDisposable
 	protected readonly GameServer server = new GameServer();
 	readonly string dir = Path.Combine(Path.GetTempPath(), "basketball-test-" + Guid.NewGuid().ToString("N"));
 
-	protected GameTest()
+	protected GameTest() { Restart(); }
+
+	/// <summary>A new start of the game on the same device: its files stay, the engine's memory goes.</summary>
+	protected void Restart()
 	{
 		foreach (Type t in typeof(BLDataShare).Assembly.GetTypes())
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))

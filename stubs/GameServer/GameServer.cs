@@ -69,14 +69,22 @@ namespace GameServerStandIn
 			{
 				HttpListenerContext ctx;
 				try { ctx = listener.GetContext(); } catch { return; }
-				string body;
-				using (var reader = new StreamReader(ctx.Request.InputStream)) body = reader.ReadToEnd();
-				string reply;
-				lock (gate) reply = Handle(ctx.Request.Url.AbsolutePath, Parse(body));
-				byte[] bytes = Encoding.UTF8.GetBytes(reply);
-				ctx.Response.ContentType = "application/json";
-				ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				ctx.Response.Close();
+				try
+				{
+					string body;
+					using (var reader = new StreamReader(ctx.Request.InputStream)) body = reader.ReadToEnd();
+					string reply;
+					lock (gate) reply = Handle(ctx.Request.Url.AbsolutePath, Parse(body));
+					byte[] bytes = Encoding.UTF8.GetBytes(reply);
+					ctx.Response.ContentType = "application/json";
+					ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
+					ctx.Response.Close();
+				}
+				catch (Exception ex)
+				{
+					Console.Error.WriteLine("game server: " + ex.Message);
+					try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch { }
+				}
 			}
 		}
 
