@@ -9,7 +9,7 @@ public static class Scenes
 	public static GameObject Node(GameObject parent, string name, params Type[] components)
 	{
 		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
+		if (parent != null) { go.transform.parent = parent.transform; go.transform.localPosition = Vector3.zero; }
 		foreach (Type t in components) go.AddComponent(t);
 		return go;
 	}

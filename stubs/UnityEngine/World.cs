@@ -230,7 +230,7 @@ namespace UnityEngine
 					f.SetValue(to, v);
 				}
 			}
-			((Behaviour)to).isEnabled = ((Behaviour)from).isEnabled;
+			if (to is Behaviour b) b.isEnabled = ((Behaviour)from).isEnabled;
 		}
 
 		internal static void Frame(float dt)
