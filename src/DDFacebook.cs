@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using LitJson;
 
@@ -53,7 +54,7 @@ public class DDFacebook : MonoBehaviour
 		FBLoginDelegate callback = loginDelegate;
 		loginDelegate = null;
 		if (null != callback) {
-			double expiration = data.Keys.Contains("expirationDate") ? (double)data["expirationDate"] : 0;
+			double expiration = data.Keys.Contains("expirationDate") ? double.Parse(data["expirationDate"].ToString(), CultureInfo.InvariantCulture) : 0;
 			callback(field(data, "error"), field(data, "uid"), field(data, "nick"), field(data, "avatar"),
 				field(data, "gender"), field(data, "accessToken"), expiration);
 		}

@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
 	{
 		server.Dispose();
 		if (Directory.Exists(dir)) Directory.Delete(dir, true);
+		Assert.Empty(EngineHost.Errors);
 	}
 
 	protected static void Until(Func<bool> condition, int maxFrames = 3000)
