@@ -43,6 +43,7 @@ public class PlayTests : PlayTest
 		Assert.Equal(judgment.currentScore, BLUtility.getHighScoreOfLevel(0, 0));
 		Assert.Equal(stars, BLUtility.getStarNumOfLevel(0, 0));
 		Assert.True(BLUtility.isLevelUnlocked(0, 2));
+		Assert.Equal(1, PlayerPrefs.GetInt("PREFS_CB_APP_COUND"));
 		Until(() => server.Scores.ContainsKey((1000, "1001")));
 		Assert.Equal(judgment.currentScore, server.Scores[(1000, "1001")]);
 	}

@@ -82,7 +82,7 @@ namespace GameServerStandIn
 				}
 				catch (Exception ex)
 				{
-					Console.Error.WriteLine("game server: " + ex.Message);
+					if (listener.IsListening) Console.Error.WriteLine("game server: " + ex.Message);
 					try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch { }
 				}
 			}
