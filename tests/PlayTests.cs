@@ -130,7 +130,7 @@ public class PlayTests : PlayTest
 		Assert.Equal(20, lose.transform.Find("Button/Get3").localPosition.y);
 
 		Click(lose.transform.Find("Frame/Buttons/BLLBEndGame").gameObject);
-		Until(() => Application.loadedLevelName == "Lobby");
+		Until(() => Tagged("levelViewTag") != null);
 		Assert.Equal(4, PlayerPrefs.GetInt("PREFS_WHISTLE_NUMBER"));
 	}
 

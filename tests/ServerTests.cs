@@ -78,6 +78,11 @@ public class ServerTests : GameTest
 
 		server.Scores[(bob.Uid, "1001")] = 500;
 		Assert.Equal(new[] { "2 Stand-in Phone 150", "1 Ann 300", "3 Bob 100" }, Cells(OpenReadyView()));
+
+		// beyond the first hundred, the rank shows the bracket
+		for (int i = 0; i < 200; i++) server.Scores[(server.AddPlayer("p" + i, "P", null).Uid, "1003")] = 1000 + i;
+		BLUtility.setCurrentLevel(0, 2);
+		Assert.Equal("200+ Stand-in Phone 0", Cells(OpenReadyView())[0]);
 	}
 
 	[Fact]
