@@ -36,7 +36,6 @@ namespace UnityEngine
 		public static int touchCount { get { return touches.Count; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysDown.Contains(key); }
 		internal static void EndFrame() { touches.Clear(); keysDown.Clear(); GUI.pressed = null; }
 	}
 

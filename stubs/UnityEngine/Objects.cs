@@ -166,11 +166,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return World.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { World.coroutines.RemoveAll(c => c.owner == this); }
 		public void Invoke(string method, float time) { World.invokes.Add(new World.Pending { owner = this, method = method, due = Time.time + time }); }
 		public void CancelInvoke() { World.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string method) { World.invokes.RemoveAll(i => i.owner == this && i.method == method); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public enum Space { World, Self }
