@@ -27,7 +27,7 @@ namespace UnityEngine
 			PlayerPrefs.values.Clear();
 			Resources.assets.Clear();
 			Input.EndFrame();
-			Time.time = 0; Time.timeScale = 1; Time.realtimeSinceStartup = 0;
+			Time.time = 0; Time.timeScale = 1;
 			Screen.width = 640; Screen.height = 960;
 			Random.rng = new System.Random(1);
 			SceneLoaded = null; Language = SystemLanguage.English; HasQuit = false; Application.loadedLevelName = "";

@@ -204,7 +204,6 @@ namespace UnityEngine
 		public Quaternion rotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo) { localEulerAngles += axis.normalized * angle; }

@@ -238,7 +238,6 @@ namespace UnityEngine
 			foreach (Action a in posted.ToArray()) { posted.Remove(a); try { a(); } catch (Exception ex) { Debug.LogException(ex); } }
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += dt;
 
 			List<MonoBehaviour> live = Live().ToList();
 			foreach (MonoBehaviour b in live)
