@@ -45,7 +45,7 @@ public class DDIAP : MonoBehaviour
 
 	/// <summary>
 	/// {"error":...} is a failure, {"receipt":...,"order":...} a success, {} a cancel. A success
-	/// also turns the ads off.
+	/// also turns the ads off. Each answer ends the activity indicator the purchase started.
 	/// </summary>
 	void purchaseDidFinish(string message) {
 		JsonData data = JsonMapper.ToObject(message);
@@ -56,6 +56,7 @@ public class DDIAP : MonoBehaviour
 			PlayerPrefs.SetInt(BLConstants.PREFS_NO_AD, 1);
 			PlayerPrefs.Save();
 		}
+		Handheld.StopActivityIndicator();
 		purchaseDidFinished callback = purchaseDelegate;
 		purchaseDelegate = null;
 		if (null != callback) {

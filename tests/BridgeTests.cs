@@ -93,6 +93,7 @@ public class BridgeTests : PlayTest
 		EngineHost.Run(2);
 		Assert.Contains("iapPurchase(basketball.echance,True)", DDJni.Calls);
 		Assert.Equal("Congratulations: You got 5 more balls and 1 more miss", PopText());
+		Assert.False(Handheld.activityIndicatorShown);
 		Assert.Equal(balls + 5, judgment.surplusBall);
 		Assert.Equal(1, judgment.surplusMiss);
 

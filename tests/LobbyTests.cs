@@ -25,6 +25,8 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void LivesRefillOneASpanAndShowTheCountdown()
 	{
+		// a first start has its full set whatever life span the server gives
+		server.SecondsPerLife = 600;
 		BLLobbyInit lobby = LoginToLobby();
 		Assert.Equal("5", lobby.whistleLabel.Text);
 		Assert.Equal("Full", lobby.timeLabel.Text);

@@ -46,6 +46,12 @@ public class PlayTests : PlayTest
 		Assert.Equal(1, PlayerPrefs.GetInt("PREFS_CB_APP_COUND"));
 		Until(() => server.Scores.ContainsKey((1000, "1001")));
 		Assert.Equal(judgment.currentScore, server.Scores[(1000, "1001")]);
+
+		// with the special levels bought, Next opens the special level after the won one
+		PlayerPrefs.SetInt("PREFS_SPECIAL_ENABLE", 1);
+		Click(win.transform.Find("Frame/Buttons/BLWBNext").gameObject);
+		EngineHost.Run(2);
+		Assert.Equal(1, judgment.level.littleLevel);
 	}
 
 	[Fact]
