@@ -216,7 +216,7 @@ public class BLJsonParser
         JsonData root = parseResult(json, result);
 
         JsonData friendsRoot = root["FRIENDS"];
-        // friends stays null when there are no friends; select-all on that list depends on this.
+        // friends stays null when there are no friends.
         if (friendsRoot != null && friendsRoot.GetJsonType() != JsonType.None && friendsRoot.Count > 0)
         {
             result.friends = new BLUserGame[friendsRoot.Count];

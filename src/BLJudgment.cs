@@ -161,7 +161,7 @@ public class BLJudgment : MonoBehaviour
         distArraySize = 0;
         foreach(String item in array)
         {
-            distArray[distArraySize++] = Convert.ToSingle(item);
+            distArray[distArraySize++] = Convert.ToSingle(item, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         array = level.deathList.Split(',');

@@ -223,7 +223,7 @@ public class BLLobbyInit : MonoBehaviour
 				WWW wwwAvatar = new WWW(url);
 				yield return wwwAvatar;
 				// If the download fails, the default sprite stays visible.
-				if(null != wwwAvatar.texture) {
+				if(null == wwwAvatar.error && null != wwwAvatar.texture) {
 					avatarTex.SetActive(true);
 					avatarTex.GetComponent<UITexture>().material.mainTexture = wwwAvatar.texture;
 					avatarSp.SetActive(false);

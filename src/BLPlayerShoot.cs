@@ -442,9 +442,10 @@ public class BLPlayerShoot : MonoBehaviour
 		{
 			switch(Input.GetTouch(0).phase)
 			{
-			// Runs before the pause and game-over checks, so releasing a finger always clears the
-			// touch flags, even while input is blocked.
+			// Runs before the pause and game-over checks, so releasing a finger or a cancelled
+			// touch always clears the touch flags, even while input is blocked.
 			case TouchPhase.Ended:
+			case TouchPhase.Canceled:
 				this.hasTouch = false;
 				this.hasTouch2 = false;
 				break;

@@ -57,21 +57,19 @@ public class BLTransformGift : BLTransform
 				StartCoroutine(_lifeReceives(lifeReceivesData));
 			}
 		} else {
-			if (askLifeData != null) {
-				// On failed login the delegate is called without a null check, so a parked request
-				// with no delegate set throws here.
+			if (askLifeData != null && askLifeDelegate != null) {
 				askLifeDelegate(null, new BLRcv());
 			}
-			if (sendLifeData != null) {
+			if (sendLifeData != null && sendLifeDelegate != null) {
 				sendLifeDelegate(null, new BLRcv());
 			}
-			if (confirmLifeData != null) {
+			if (confirmLifeData != null && confirmLifeDelegate != null) {
 				confirmLifeDelegate(null, new BLRcvLifeConfirms());
 			}
-			if (lifeRequestsData != null) {
+			if (lifeRequestsData != null && lifeRequestsDelegate != null) {
 				lifeRequestsDelegate(null, new BLRcvLives());
 			}
-			if (lifeReceivesData != null) {
+			if (lifeReceivesData != null && lifeReceivesDelegate != null) {
 				lifeReceivesDelegate(null, new BLRcvLives());
 			}
 		}

@@ -28,10 +28,10 @@ public class BLTransformRanking : BLTransform
 				StartCoroutine(_getLevelRanking(rankingData));
 			}
 		} else {
-			if (scoreData != null) {
+			if (scoreData != null && uploadScoreDelegate != null) {
 				uploadScoreDelegate(null, new BLRcv());
 			}
-			if (rankingData != null) {
+			if (rankingData != null && getLevelRankingDelegate != null) {
 				getLevelRankingDelegate(null, new BLRcvLevelRanking());
 			}
 		}
@@ -71,8 +71,7 @@ public class BLTransformRanking : BLTransform
 		// for one level and page.
 		string fields = String.Format("lv={0:d}&page={1:d}", data.levelID, data.pageIndex);
 		
-		// The key is set before the login check because the coroutine reads this field when it
-		// stores the reply.
+		// The key is set before the login check; the cache is looked up under it.
 		cacheKey = url + fields;
 		
 		if (BLDataShare.Instance.isNeedLogin()) {
@@ -117,6 +116,7 @@ public class BLTransformRanking : BLTransform
 		string url = "https://api.game-server.example/ranking/level/friend/v1.0";
 		
 		string fields = String.Format("lv={0:d}&page={1:d}", data.levelID, data.pageIndex);
+		string key = url + fields;
 		fields += "&" + BLURL.commonPostFields(data);
 		byte[] postData = System.Text.Encoding.UTF8.GetBytes(fields);
 		WWW request = new WWW(url, postData);
@@ -126,10 +126,9 @@ public class BLTransformRanking : BLTransform
 			BLRcvLevelRanking result = null;
 			BLJsonParser.parseLevelRanking(request.text, out result);
 			getLevelRankingDelegate(null, result);
-			// Only successful replies are cached. cacheKey is read when the reply arrives, so an
-			// earlier ranking request can be stored under the key of a later call.
+			// Only successful replies are cached, under the key of their own request.
 			if (result.status == BLStatus.statusSuccess) {
-				BLCache.cacheTexts(request.text, cacheKey);
+				BLCache.cacheTexts(request.text, key);
 			}
 		}
 	}

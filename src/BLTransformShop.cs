@@ -21,8 +21,7 @@ public class BLTransformShop : BLTransform
 				StartCoroutine(_verify(verifyData));
 			}
 		} else {
-			if (verifyData != null) {
-				// On failed login the delegate is called without a null check.
+			if (verifyData != null && verifyDelegate != null) {
 				verifyDelegate(null, new BLRcvIapVerify());
 			}
 		}

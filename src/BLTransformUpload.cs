@@ -27,11 +27,10 @@ public class BLTransformUpload : BLTransform
 				StartCoroutine(_bindFacebook(facebookData));
 			}
 		} else {
-			if (tokenData != null) {
-				// On failed login these delegates are called without a null check.
+			if (tokenData != null && uploadTokenDelegate != null) {
 				uploadTokenDelegate(null, new BLRcv());
 			}
-			if (facebookData != null) {
+			if (facebookData != null && bindFacebookDelegate != null) {
 				bindFacebookDelegate(null, new BLRcvFacebookBind());
 			}
 		}

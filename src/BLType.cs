@@ -40,9 +40,9 @@ public class BLChartboostConfig
 		string	filePath=Application.persistentDataPath + "/BLChartboostConfig.xml";
 		if( File.Exists(filePath) ) {
 			XmlSerializer xs	=new XmlSerializer(typeof(BLChartboostConfig));
-			StreamReader fs		=new StreamReader(filePath);
-			cfg=(BLChartboostConfig)xs.Deserialize(fs);
-			fs.Close();
+			using(StreamReader fs	=new StreamReader(filePath)) {
+				cfg=(BLChartboostConfig)xs.Deserialize(fs);
+			}
 			return true;
 		}
 		

@@ -52,11 +52,11 @@ public class BLUserGame
 		string	filePath=Application.persistentDataPath + "/BLUserGame.xml";
 		if( File.Exists(filePath) ) {
 			XmlSerializer xs	=new XmlSerializer(typeof(BLUserGame));
-			StreamReader fs		=new StreamReader(filePath);
 			// A file that is present but unreadable throws here and does not fall back to
-			// defaults.
-			game=(BLUserGame)xs.Deserialize(fs);
-			fs.Close();
+			// defaults; the reader is closed all the same.
+			using(StreamReader fs	=new StreamReader(filePath)) {
+				game=(BLUserGame)xs.Deserialize(fs);
+			}
 			return true;
 		}
 

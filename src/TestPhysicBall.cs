@@ -13,7 +13,7 @@ public class TestPhysicBall : MonoBehaviour
 	/// |g|/2 is the apex height of a launch at |g| m/s, since v²/(2g) = g/2; the drawn line marks
 	/// it.
 	/// </summary>
-	private float height = Mathf.Abs(Physics.gravity.y) / 2.0f;
+	private float height;
 
 	private void OnGUI()
 	{
@@ -26,6 +26,7 @@ public class TestPhysicBall : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
+		height = Mathf.Abs(Physics.gravity.y) / 2.0f;
 	} // end Start()
 	
 	// Update is called once per frame

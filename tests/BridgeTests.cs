@@ -190,6 +190,13 @@ public class BridgeTests : PlayTest
 		Until(() => PlayerPrefs.GetInt("PREFS_WHISTLE_NUMBER") == 4);
 		Assert.DoesNotContain((giver.Uid, me), server.Gifts);
 		Assert.Equal("0", lobby.lifeSRLabel.Text);
+
+		// a list with no friends opens empty, and select-all selects nobody
+		GameObject empty = (GameObject)Object.Instantiate(lobby.lifeSRButton.GetComponent<BLShowLifeScroll>().prefabLifeScroll);
+		BLDataShare.Instance.isSend = true;
+		BLDataShare.Instance.sendLives = new BLRcvLives();
+		empty.GetComponent<BLLifeScrollViewInit>().Init(BLDataShare.Instance.sendLives, true);
+		Assert.Equal("[]", BLDataShare.Instance.sendJsonStr);
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -159,7 +160,13 @@ public class PlayTests : PlayTest
 		RunWithGround(60);
 		Click(pauseButton);
 		EngineHost.Run(1);
-		Click(Find("pauseView(Clone)/Buttons/Replay"));
+		// distances with a fraction read the same on a device that writes a decimal comma
+		judgment.level.distList = "4.5,5";
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { Click(Find("pauseView(Clone)/Buttons/Replay")); }
+		finally { CultureInfo.CurrentCulture = culture; }
+		Assert.Equal(4.5f, judgment.distArray[0]);
 		EngineHost.Run(2);
 		Assert.Equal(0, judgment.currentScore);
 		Assert.Equal(judgment.level.givenTime, judgment.surplusTime);

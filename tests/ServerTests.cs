@@ -36,6 +36,33 @@ public class ServerTests : GameTest
 	}
 
 	[Fact]
+	public void RequestsWaitingForAFailedLoginAreAnsweredWhereADelegateIsSet()
+	{
+		server.UnderMaintenance = true;
+		LoginToLobby();
+		Assert.True(BLDataShare.Instance.isNeedLogin());
+		GameObject go = Find("Init");
+		BLRcvLives lives = null;
+		BLRcvLevelRanking ranking = null;
+		BLRcvFacebookBind bind = null;
+		BLTransformGift gift = go.AddComponent<BLTransformGift>();
+		gift.lifeRequestsDelegate = (n, r) => lives = r;
+		gift.askLife(new BLSendAskLife());
+		gift.lifeRequests(new BLSend());
+		BLTransformRanking rank = go.AddComponent<BLTransformRanking>();
+		rank.getLevelRankingDelegate = (n, r) => ranking = r;
+		rank.uploadScore(new BLSendLevelScore(0, 0));
+		rank.getLevelRanking(new BLSendLevelRanking(0, 0));
+		BLTransformUpload upload = go.AddComponent<BLTransformUpload>();
+		upload.bindFacebookDelegate = (n, r) => bind = r;
+		upload.uploadToken(new BLSendToken());
+		upload.bindFacebook(new BLSendFacebookBind());
+		go.AddComponent<BLTransformShop>().verify(new BLSendIapVerify());
+		Until(() => lives != null && ranking != null && bind != null);
+		Assert.Equal(BLStatus.ERROR, lives.status);
+	}
+
+	[Fact]
 	public void ForcedUpdateShowsTheUpdatePopView()
 	{
 		server.LatestVersion = "2.0.0";
@@ -83,6 +110,22 @@ public class ServerTests : GameTest
 		for (int i = 0; i < 200; i++) server.Scores[(server.AddPlayer("p" + i, "P", null).Uid, "1003")] = 1000 + i;
 		BLUtility.setCurrentLevel(0, 2);
 		Assert.Equal("200+ Stand-in Phone 0", Cells(OpenReadyView())[0]);
+
+		// two rankings asked at once are each cached under their own level
+		server.Scores[(ann.Uid, "1005")] = 70;
+		BLInterfaceRanking net = new BLInterfaceRanking(Find("Init"));
+		int answers = 0;
+		net.getLevelRankingDelegate = (n, r) => answers++;
+		foreach (uint level in new uint[] { 4, 6 })
+		{
+			BLSendLevelRanking send = new BLSendLevelRanking(0, level);
+			send.fillData();
+			net.getLevelRanking(send);
+		}
+		Until(() => answers == 2);
+		server.Scores[(ann.Uid, "1005")] = 90;
+		BLUtility.setCurrentLevel(0, 4);
+		Assert.Contains("1 Ann 70", Cells(OpenReadyView()));
 	}
 
 	[Fact]
