@@ -28,8 +28,8 @@ public class BLTransformGift : BLTransform
 	}
 	
 	/// <summary>
-	/// Runs every parked request after a successful login, or answers each with an empty result on
-	/// failure; either way the parked fields are cleared afterwards.
+	/// Runs every parked request after a successful login, or answers each whose delegate is set
+	/// with an empty result on failure; either way the parked fields are cleared afterwards.
 	/// </summary>
 	private void loginDidFinishCallback(BLInterface net, BLRcvLogin result)
 	{
