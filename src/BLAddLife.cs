@@ -8,7 +8,7 @@ public class BLAddLife : MonoBehaviour {
 			return;		
 		}
 		if (string.IsNullOrEmpty(error)) {
-			BLUtility.addLife(7, true);		
+			BLUtility.addLife(BLConstants.WHISTLE_IAP_NUMBER, true);		
 			if (BLDataShare.Instance.IsPlayingGame){
 				BLUtility.showPopViewInGame(Localization.instance.Get("Congratulations"),
                    						Localization.instance.Get("Your lives have been increased"),

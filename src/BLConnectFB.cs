@@ -90,7 +90,7 @@ public class BLConnectFB : MonoBehaviour
 		case DDWXErrCode.DDWXErrCodeUserCancel:
 			break;
 		case DDWXErrCode.DDWXErrCodeSucc: {			
-			bool enough = PlayerPrefs.GetInt("PREFS_WHISTLE_NUMBER") >= 5;
+			bool enough = PlayerPrefs.GetInt("PREFS_WHISTLE_NUMBER") >= BLConstants.WHISTLE_MAX_NUMBER;
 			string key = enough ? "Request has been sent" : "Your lives have been increased";
 			if (!enough){
 				BLUtility.addLife(1, false);

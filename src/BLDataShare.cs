@@ -196,7 +196,7 @@ public class BLDataShare
     {
       BLChartboostConfig.serialize(result.chartboost);
 
-      int currentspan = PlayerPrefs.GetInt("PREFS_SECONDS_PER_WHISTLE", 1800);
+      int currentspan = PlayerPrefs.GetInt("PREFS_SECONDS_PER_WHISTLE", BLConstants.DEFAULT_SECONDS_PER_WHISTLE);
       // The interval defaults to 1800 seconds. It is stored only when the server gives a positive
       // value that differs from the current one, and spanChanged runs after saving.
       if (result.secondsPerLife > 0 && result.secondsPerLife != currentspan)

@@ -130,7 +130,7 @@ public class BLJudgment : MonoBehaviour
         {
             littleLevel = 1;
         }
-        level = BLUtility.levels[bigLevel * 30 + littleLevel];
+        level = BLUtility.levels[bigLevel * BLConstants.littleLevelAmount + littleLevel];
         level.bigLevel = bigLevel;
         level.littleLevel = littleLevel;
 

@@ -49,14 +49,14 @@ public class BLLevelInit : MonoBehaviour
 		
 		// Nine cells fill a page as 3 columns by 3 rows, so cell 9 starts the second page 540
 		// units to the right; cells 27 to 29 give the fourth page only its top row.
-		for(int i = 0; i < 30; i ++)
+		for(int i = 0; i < BLConstants.littleLevelAmount; i ++)
 		{
 			GameObject itemInstance = Instantiate(prefabItem) as GameObject;
 			itemInstance.name = i.ToString();
 			itemInstance.transform.parent = transform;
 			// Example: cell 10 has column 0 and row 0 on page 1, giving x = -180 + 540 = 360 and y
 			// = 190.
-			itemInstance.transform.localPosition = new Vector3(((i % 3) - 1) * 180 + (i / 9) * 180 * 3, 190 - (i / 3) % 3 * 170, -1);
+			itemInstance.transform.localPosition = new Vector3(((i % 3) - 1) * 180 + (i / BLLvShareData.kLevelsPerPage) * 180 * 3, 190 - (i / 3) % 3 * 170, -1);
 			itemInstance.transform.localScale = new Vector3(1, 1, 1);
 			
 			UILabel lvNumber = itemInstance.transform.Find("lvNumber").GetComponent<UILabel>();

@@ -56,7 +56,7 @@ public class BLLifeInit : MonoBehaviour
 		connectLabel.Update();
 		
 		UISysFontLabel addBtnLabel = transform.Find("addButton").GetComponentInChildren<UISysFontLabel>();
-		addBtnLabel.Text = "+" + 7;
+		addBtnLabel.Text = "+" + BLConstants.WHISTLE_IAP_NUMBER;
 		addBtnLabel.Update();
 		
 
@@ -105,7 +105,7 @@ public class BLLifeInit : MonoBehaviour
 		}
 		
 		int whistleNum = PlayerPrefs.GetInt("PREFS_WHISTLE_NUMBER");
-		if(whistleNum < 5)
+		if(whistleNum < BLConstants.WHISTLE_MAX_NUMBER)
 		{
 			int nowSeconds = (int)BLUtility.ConvertToUnixTimestamp(System.DateTime.Now);
 			

@@ -130,7 +130,7 @@ public class BLLobbyInit : MonoBehaviour
 			int span = nowSeconds - reqrcvTime;
 			
 			// The lobby polls again only after 300 s and only while no send or receive is pending.
-			if(span >= 5 * 60 && !BLDataShare.Instance.sendExist && !BLDataShare.Instance.rcvExist) {
+			if(span >= BLConstants.LIFE_REQ_RCV_INTERVAL && !BLDataShare.Instance.sendExist && !BLDataShare.Instance.rcvExist) {
 				
 				sendLifeRequest();
 			}
@@ -145,13 +145,13 @@ public class BLLobbyInit : MonoBehaviour
 		whistleLabel.Text = whistleNum.ToString();
 		whistleLabel.MakePixelPerfect();
 		whistleLabel.Update();
-		if(whistleNum < 5)
+		if(whistleNum < BLConstants.WHISTLE_MAX_NUMBER)
 		{
 			// With no change time stored, the lives are refilled and the frame ends early, so the
 			// countdown begins on the next frame.
 			if(!PlayerPrefs.HasKey("PREFS_WHISTLE_CHANGE_TIME"))
 			{
-				BLUtility.addLife(5, false);
+				BLUtility.addLife(BLConstants.WHISTLE_MAX_NUMBER, false);
 				return;
 			}
 			

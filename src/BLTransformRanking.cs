@@ -44,7 +44,7 @@ public class BLTransformRanking : BLTransform
 	{	
 		// A cached ranking page is reused for 600 seconds, so newly uploaded scores show up only
 		// after it expires.
-		double cacheInterval = 10.0 * 60;		// 10 min
+		double cacheInterval = BLConstants.CACHE_EXPIRED_SECONDS;
 		
 		if (!BLCache.isFileExpired(cacheKey, cacheInterval)) {
 			return BLCache.textsForKey(cacheKey);

@@ -37,7 +37,7 @@ public class BLWBNext : MonoBehaviour {
 				if (!BLUtility.isLevelUnlocked(bigLevel, littleLevel)){
 					littleLevel = judgment.level.littleLevel + 2;
 				}
-				BLLevel level = BLUtility.levels[bigLevel * 30 + littleLevel];
+				BLLevel level = BLUtility.levels[bigLevel * BLConstants.littleLevelAmount + littleLevel];
 				level.bigLevel = bigLevel;
 				level.littleLevel = littleLevel;
 				judgment.level = level;
@@ -59,7 +59,7 @@ public class BLWBNext : MonoBehaviour {
 				}
 				isChangeHurryView = false;
 			}else{
-				BLLevel level = BLUtility.levels[judgment.level.bigLevel * 30 + judgment.level.littleLevel + 2];
+				BLLevel level = BLUtility.levels[judgment.level.bigLevel * BLConstants.littleLevelAmount + judgment.level.littleLevel + 2];
 				level.bigLevel = judgment.level.bigLevel;
 				level.littleLevel = judgment.level.littleLevel + 2;
 				judgment.level = level;
