@@ -8,9 +8,8 @@ public class BLADCameraChange : MonoBehaviour
 	{
 		adBarHeight = 100;
 		
-		Rect tmpRect = this.camera.rect;
 		// The camera keeps only a strip 100 pixels high at the top of the screen. Example: on a
 		// 1000 pixel screen y = 0.9 and height = 0.1.
-		this.camera.rect = new Rect(0, (Screen.height - adBarHeight) / Screen.height, tmpRect.width, adBarHeight / Screen.height);	
+		this.camera.rect = new Rect(0, (Screen.height - adBarHeight) / Screen.height, this.camera.rect.width, adBarHeight / Screen.height);	
 	}
 }

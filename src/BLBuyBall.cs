@@ -7,7 +7,7 @@ public class BLBuyBall : MonoBehaviour {
 
 	
 	void OnPress (bool isDown) {
-		((UISprite)transform.Find ("bg").GetComponent<UISprite>()).spriteName = isDown ? "bdk_2" : "bdk_1";
+		transform.Find ("bg").GetComponent<UISprite>().spriteName = isDown ? "bdk_2" : "bdk_1";
 	}
     	
 	void OnClick ()
@@ -50,8 +50,7 @@ public class BLBuyBall : MonoBehaviour {
 			//save
 			BLUserGame.serialize(BLDataShare.Instance.rcvLogin.game);	
 			GameObject view = GameObject.FindGameObjectWithTag("buyBallViewTag");
-			Transform transform = view.transform;
-			transform.Find("ballItem" + ball_id.ToString()).GetComponent<BLBuyBall>().init();				
+			view.transform.Find("ballItem" + ball_id.ToString()).GetComponent<BLBuyBall>().init();				
 		} else {
 			string errorMsg = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
 			//show failed

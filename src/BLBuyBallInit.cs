@@ -5,7 +5,6 @@ public class BLBuyBallInit : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		uint id = BLDataShare.Instance.rcvLogin.game.ballID;
-		Transform transform = base.transform;
 		transform.Find("ballItem" + id.ToString()).GetComponent<BLBuyBall>().init();
 		
 		UISysFontLabel testLabel = transform.Find("restoreButton").Find("restoreLabel").GetComponent<UISysFontLabel>();

@@ -38,13 +38,11 @@ public class BLCameraChange : MonoBehaviour
 		/// 纯广告计费模式
 		if (PlayerPrefs.GetInt("PREFS_NO_AD") == 0)
 		{
-			Rect tmpRect1 = this.camera.rect;
-			this.camera.rect = new Rect(0, 0, tmpRect1.width, (Screen.height - adBarHeight) / Screen.height);					
+			this.camera.rect = new Rect(0, 0, this.camera.rect.width, (Screen.height - adBarHeight) / Screen.height);					
 		}
 		else
 		{
-			Rect tmpRect2 = this.camera.rect;
-			this.camera.rect = new Rect(0, 0, tmpRect2.width, 1);
+			this.camera.rect = new Rect(0, 0, this.camera.rect.width, 1);
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BLInviteFriend : MonoBehaviour  {
 	void OnPress (bool isDown) {
-		((UISprite)transform.Find("cellBg").GetComponent<UISprite>()).spriteName = isDown ? "yq_2" : "yq_1";
+		transform.Find("cellBg").GetComponent<UISprite>().spriteName = isDown ? "yq_2" : "yq_1";
 	}
 	
 	void OnClick ()

@@ -35,7 +35,7 @@ public class BLLoseUpdate : MonoBehaviour {
 		// Even littleLevel values are regular stages and odd ones are "S" stages; littleLevel 0
 		// and 1 give "LEVEL 1-1" and "LEVEL 1-S1", 2 and 3 give "1-2" and "1-S2".
 		if(judgment.level.littleLevel % 2 == 0) {
-			levelNum_str = "LEVEL " + (judgment.level.bigLevel + 1) + "-" + (judgment.level.littleLevel + 1 + 1)/2;
+			levelNum_str = "LEVEL " + (judgment.level.bigLevel + 1) + "-" + (judgment.level.littleLevel + 2)/2;
 		}
 		else {
 			levelNum_str = "LEVEL " + (judgment.level.bigLevel + 1) + "-S" + (judgment.level.littleLevel + 1)/2;

@@ -116,12 +116,12 @@ public class BLLvItemMove : MonoBehaviour
             NGUITools.Destroy(GameObject.FindGameObjectWithTag("levelViewTag"));
             BLUtility.showLevelView();
 
-            BLUtility.showPopView(Localization.instance.Get("Congratulations"), Localization.instance.Get("Thanks for your purchase!"), (clickPopViewButton)null, Localization.instance.Get("OK"));
+            BLUtility.showPopView(Localization.instance.Get("Congratulations"), Localization.instance.Get("Thanks for your purchase!"), null, Localization.instance.Get("OK"));
         }
         else
         {
             string shortenMessage = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
-            BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, (clickPopViewButton)null, Localization.instance.Get("OK"));
+            BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, null, Localization.instance.Get("OK"));
         }
     }
 }

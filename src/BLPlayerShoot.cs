@@ -178,7 +178,7 @@ public class BLPlayerShoot : MonoBehaviour
 		int size = judgment.distArraySize;
 		// Random.value can return exactly 1, which would give index == size; it is clamped back to
 		// the last entry.
-		int index = Mathf.FloorToInt(Random.value * (float)size);
+		int index = Mathf.FloorToInt(Random.value * size);
 		if(index == size)
 		{
 			index--;
@@ -260,7 +260,7 @@ public class BLPlayerShoot : MonoBehaviour
 		if(this.ballCount < judgment.level.ratedBall)
 		{
 			// 确定概率是否有效
-			prob = (float)(judgment.deathBallNum - this.deathBallCount + (judgment.doubleBallNum - this.doubleBallCount))/(float)(judgment.level.ratedBall - this.ballCount);
+			prob = (float)(judgment.deathBallNum - this.deathBallCount + (judgment.doubleBallNum - this.doubleBallCount))/(judgment.level.ratedBall - this.ballCount);
 			if(prob > 1.0f)
 			{
 				prob = 1.0f;
@@ -273,7 +273,7 @@ public class BLPlayerShoot : MonoBehaviour
 				float deathBallProb = 0.0f;
 				// Splits the special draw in proportion to the remaining death and double quotas.
 				// For example, 1 death and 3 double give 0.25.
-				deathBallProb = (float)(judgment.deathBallNum - this.deathBallCount)/(float)(judgment.deathBallNum - this.deathBallCount + (judgment.doubleBallNum - this.doubleBallCount));
+				deathBallProb = (float)(judgment.deathBallNum - this.deathBallCount)/(judgment.deathBallNum - this.deathBallCount + (judgment.doubleBallNum - this.doubleBallCount));
 				// 死亡球是概率判断
 				if(Random.value < deathBallProb)
 				{
@@ -673,9 +673,8 @@ public class BLPlayerShoot : MonoBehaviour
 					} // end else
 					
 					// 计算速度方向之间的夹角
-					Vector2 vBall = Vector2.zero;
-						vBall = touchEnd - beganTouchPos;
-						vBall.Normalize();
+					Vector2 vBall = touchEnd - beganTouchPos;
+					vBall.Normalize();
 
 					// Swipe angle from straight up in degrees; a right swipe is positive.
 					float firstByY = -(Mathf.Atan2(vBall.y, vBall.x) * Mathf.Rad2Deg - 90.0f);

@@ -68,7 +68,7 @@ public class BLReadyBuyBall : MonoBehaviour
             }
             else
             {
-                BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, (clickPopViewButton)null, Localization.instance.Get("OK"));
+                BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, null, Localization.instance.Get("OK"));
             }
         }
     }

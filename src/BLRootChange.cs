@@ -44,9 +44,9 @@ public class BLRootChange : MonoBehaviour
 	{
 		// Screens taller than 640x960 keep a width of 640 and scale the height. For example,
 		// 1080x1920 gives round(640*1.778) = 1138.
-		if((float)Screen.height/(float)Screen.width > (float)targetHeight/(float)targetWidth)
+		if((float)Screen.height/Screen.width > (float)targetHeight/targetWidth)
 		{
-			mRoot.manualHeight = Mathf.RoundToInt(targetWidth*((float)Screen.height/(float)Screen.width));
+			mRoot.manualHeight = Mathf.RoundToInt(targetWidth*((float)Screen.height/Screen.width));
 		} // end if
 		else
 		{

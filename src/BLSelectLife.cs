@@ -3,7 +3,7 @@ using UnityEngine;
 public class BLSelectLife : MonoBehaviour {
 	
 	void OnClick(){
-		UICheckbox checkbox = (UICheckbox)GetComponentInChildren<UICheckbox>();
+		UICheckbox checkbox = GetComponentInChildren<UICheckbox>();
 		checkbox.isChecked = !checkbox.isChecked;
 		// The object's name must be the friend's uid as unsigned digits, or uint.Parse throws
 		// before any list changes.

@@ -8,7 +8,7 @@ public class BLSelectLives : MonoBehaviour {
 		GameObject[] gos = GameObject.FindGameObjectsWithTag("lifeCheckboxTag");
 		foreach (GameObject go in gos) 
 		{ 
-			UICheckbox checkbox = (UICheckbox)go.GetComponent<UICheckbox>();
+			UICheckbox checkbox = go.GetComponent<UICheckbox>();
 			checkbox.isChecked = true;
 		}
 		if(BLDataShare.Instance.isSend){

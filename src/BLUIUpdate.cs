@@ -269,7 +269,7 @@ public class BLUIUpdate : MonoBehaviour
 		// becomes "-2".
 		if(judgment.level.littleLevel%2==0)
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+ 1+1)/2);
+			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
 		}
 		else
 		{
@@ -429,7 +429,7 @@ public class BLUIUpdate : MonoBehaviour
 		// reset.
 		if(judgment.level.littleLevel%2==0)
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+ 1+1)/2);
+			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
 		}
 		else
 		{
@@ -694,7 +694,7 @@ public class BLUIUpdate : MonoBehaviour
 			// score. For example, a score of 50 with a threshold of 100 gives 50/100 * 1/3, about
 			// 0.167. A one-star score of zero can never reach this branch, since the score would
 			// have to be negative.
-			scoreSlider.sliderValue = (float)judgment.currentScore / (float)judgment.level.oneStarScore * (1.0f / 3.0f);
+			scoreSlider.sliderValue = (float)judgment.currentScore / judgment.level.oneStarScore * (1.0f / 3.0f);
 			starLevel = 0;
 		} else if (judgment.currentScore < judgment.level.twoStarScore) {
 			// Between the one-star and two-star thresholds the bar fills its middle third. For
@@ -735,7 +735,7 @@ public class BLUIUpdate : MonoBehaviour
 		// The bar shows how far the player is through the current energy level. The energyLevel is
 		// 1-based, which is why the table is indexed with energyLevel - 1. An energyLevel of zero
 		// would index out of range.
-		powerBar.sliderValue = (float)judgment.energyOfCurrLevel / (float)BLUtility.fullEnergyOfLevel[judgment.energyLevel - 1];
+		powerBar.sliderValue = (float)judgment.energyOfCurrLevel / BLUtility.fullEnergyOfLevel[judgment.energyLevel - 1];
 		
 		// The sound plays only when the level goes up, and energyLevelLast is written back so that
 		// it plays once per increase.
@@ -810,8 +810,7 @@ public class BLUIUpdate : MonoBehaviour
 			// always selects feng1 to feng4.
 			float rate = Mathf.Lerp (4f, 12f, (Mathf.Abs (value) - 0.1f) / 4.9f);
 			
-			string tempName = "feng" + (Mathf.RoundToInt (Time.time * rate) % 4 + 1);
-			windIcon.spriteName = tempName;
+			windIcon.spriteName = "feng" + (Mathf.RoundToInt (Time.time * rate) % 4 + 1);
 		}
 		
 		windNum.text = string.Format ("{0:0.0}M", Mathf.Abs (value));

@@ -72,7 +72,7 @@ public class BLWBNext : MonoBehaviour {
 			GameObject obj = (GameObject)Instantiate(judgment.prefabReadyView);
 			obj.transform.parent = GameObject.Find("Panel").transform;
 			obj.transform.localScale = new Vector3(1,1,1);
-			obj.transform.localPosition = new Vector3(0,0,-2);;
+			obj.transform.localPosition = new Vector3(0,0,-2);
 		}
 	}
 }

@@ -20,7 +20,7 @@ public class BLWinUpdate : MonoBehaviour
 		
 		if (judgment.level.littleLevel % 2 == 0)
 		{
-			levelName = "LEVEL " + (judgment.level.bigLevel + 1) + "-" + (judgment.level.littleLevel + 1 + 1) / 2;
+			levelName = "LEVEL " + (judgment.level.bigLevel + 1) + "-" + (judgment.level.littleLevel + 2) / 2;
 		}
 		else
 		{
@@ -46,16 +46,15 @@ public class BLWinUpdate : MonoBehaviour
 		currentScore = transform.Find ("CurrentScore").GetComponent<UILabel> ();
 		currentScore.text = string.Empty + judgment.currentScore;
 		currentScore.enabled = false;
-		int highScore = judgment.highScore;
-		this.highScore = transform.Find ("HighScore").GetComponent<UILabel> ();
-		this.highScore.text = string.Empty + highScore;
-		this.highScore.enabled = false;
+		highScore = transform.Find ("HighScore").GetComponent<UILabel> ();
+		highScore.text = string.Empty + judgment.highScore;
+		highScore.enabled = false;
 		currentScore_sys = transform.Find ("CurrentScore_Sys").GetComponent<UISysFontLabel> ();
 		currentScore_sys.Text = Localization.instance.Get ("YOUR SCORE") + "   " + judgment.currentScore;
 		currentScore_sys.MakePixelPerfect ();
 		currentScore_sys.Update ();
 		highScore_sys = transform.Find ("HighScore_Sys").GetComponent<UISysFontLabel> ();
-		highScore_sys.Text = Localization.instance.Get ("HIGH SCORE") + "   " + highScore;
+		highScore_sys.Text = Localization.instance.Get ("HIGH SCORE") + "   " + judgment.highScore;
 		highScore_sys.MakePixelPerfect ();
 		highScore_sys.Update ();
 		newRecord = transform.Find ("NewRecord").GetComponent<UISprite> ();
