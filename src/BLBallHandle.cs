@@ -234,19 +234,19 @@ public class BLBallHandle : MonoBehaviour
 							bodyPosition2D = new Vector2(hoopTransform.position.x, hoopTransform.position.z);
 							curPosition2D = 	new Vector2(this.transform.position.x, this.transform.position.z);
 						
-							float mulVal = 0;
+							float perfectRadius = 0;
 							// At exactly 6.0 from the basket the perfect radius grows from 0.08 to
 							// 0.11.
 							if (Mathf.Abs(playerShoot.playerToBasketDist - 6.0f) < 1e-6)
 							{
-								mulVal = 0.11f;
+								perfectRadius = 0.11f;
 							}
 							else
 							{
-								mulVal = 0.08f;
+								perfectRadius = 0.08f;
 							}
 							
-							if (Vector2.Distance(bodyPosition2D, curPosition2D) < mulVal)
+							if (Vector2.Distance(bodyPosition2D, curPosition2D) < perfectRadius)
 							{
 								// 完美进球
 								shootState = BLShootState.FinalResult;
@@ -321,23 +321,23 @@ public class BLBallHandle : MonoBehaviour
 			if (shootResult != BLShootResult.NoneScore)
 			{
 				// energyLevel starts at 1, so level 1 reads the first entry of the table.
-				int tmp = BLUtility.baseScoreOfELevel[judgment.energyLevel - 1];
+				int ballScore = BLUtility.baseScoreOfELevel[judgment.energyLevel - 1];
 				if (shootResult == BLShootResult.PerfectScore) {
 					// Example with base 10: perfect gives 20, perfect in combo state gives 30, and
 					// a double ball then doubles that to 60.
 					if (judgment.isComboState) {
 						// 连续进三球
-						tmp *= 3;
+						ballScore *= 3;
 					} else {
 						// 完美进球
-						tmp *= 2;
+						ballScore *= 2;
 					}
 				}
-				score += tmp;
+				score += ballScore;
 				judgment.hasScore = true;
-				judgment.hasScore2 = true;
+				judgment.hasScoreEffect = true;
 				if (this.judgment.guideState == BLGuideState.GuideOver) {
-					judgment.hasScore3 = true;
+					judgment.hasScorePopup = true;
 				}
 				judgment.hasScore4 = true;
 			}
@@ -432,8 +432,8 @@ public class BLBallHandle : MonoBehaviour
 			v1 = this.rigidbody.velocity;
 			v1_new = v1;
 			
-			playerShoot.aaaa = Vector3.Dot(v0_new.normalized, v1_new.normalized);
-			playerShoot.bbbb = Mathf.Cos( playerShoot.myAngle * Mathf.Deg2Rad );
+			playerShoot.exitActualValue = Vector3.Dot(v0_new.normalized, v1_new.normalized);
+			playerShoot.exitCriticalValue = Mathf.Cos( playerShoot.myAngle * Mathf.Deg2Rad );
 			
 			// A turn of at least 5 degrees through the rim is enough, a looser test than the 15
 			// degree one used when scoring.

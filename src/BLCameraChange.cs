@@ -26,9 +26,9 @@ public class BLCameraChange : MonoBehaviour
 			SetViewPortHeight();
 		}
 		
-		if (judgment.hasThreedDCameraChange && this.name == "Main Camera")
+		if (judgment.hasThreeDCameraChange && this.name == "Main Camera")
 		{
-			judgment.hasThreedDCameraChange = false;
+			judgment.hasThreeDCameraChange = false;
 			SetViewPortHeight();
 		}
 	}

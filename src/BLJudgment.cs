@@ -70,7 +70,7 @@ public class BLJudgment : MonoBehaviour
 
 	public bool hasColorBallNotScore;
 	public bool isGameOver;
-    public bool isGameOver2;
+    public bool isGameOverSettled;
     public bool isGameOverLast;
 	public bool isGamePaused;
     public bool isTimePaused;
@@ -79,8 +79,8 @@ public class BLJudgment : MonoBehaviour
 	public int starNum;
 
     public bool hasScore;
-    public bool hasScore2;
-    public bool hasScore3;
+    public bool hasScoreEffect;
+    public bool hasScorePopup;
     public bool hasScore4;
     public int cheer_sound_id;
 
@@ -93,7 +93,7 @@ public class BLJudgment : MonoBehaviour
 
     Transform scoreEffect;
 	public BLGuideState guideState;
-    bool isInStarFunction;
+    bool isInStartFunction;
     public bool isSkipGuide;
     Transform allBall;
 
@@ -102,7 +102,7 @@ public class BLJudgment : MonoBehaviour
     GameObject UI;
 
     public bool hasUICameraChange;
-    public bool hasThreedDCameraChange;
+    public bool hasThreeDCameraChange;
     public bool hasUIRootChange;
 
     public bool hasNewRecord;
@@ -123,7 +123,7 @@ public class BLJudgment : MonoBehaviour
 
     void Start()
     {
-        isInStarFunction = true;
+        isInStartFunction = true;
 		int bigLevel = BLUtility.getCurrentStage();
         int littleLevel = BLUtility.getCurrentLevel(bigLevel);
         if(Application.platform == RuntimePlatform.OSXEditor)
@@ -147,7 +147,7 @@ public class BLJudgment : MonoBehaviour
         allBall = GameObject.Find("/AllBall").transform;
 		
           ResetCurrentLevel();
-          isInStarFunction = false;
+          isInStartFunction = false;
        
        comboSound = GameObject.Find("/ComboSound").transform;
        bgSound = GameObject.Find("/BGSound").transform;
@@ -209,7 +209,7 @@ public class BLJudgment : MonoBehaviour
         surplusMiss = level.missNum;
         purchaseOccasion = BLPurchaseOccasion.GameLose;
 
-        if(false == isInStarFunction)
+        if(false == isInStartFunction)
         {
             playerShoot.CancelInvoke();
             playerShoot.ChangePlayerPosition();
@@ -232,7 +232,7 @@ public class BLJudgment : MonoBehaviour
 
         hasColorBallNotScore  = false;
 		isGameOver = false;
-        isGameOver2 = false;
+        isGameOverSettled = false;
         isTimePaused = false;
         hasNewRecord = false;
 
@@ -258,7 +258,7 @@ public class BLJudgment : MonoBehaviour
 
 		/////////////////////////////////////
         ClearBall();
-        if(false == isInStarFunction)
+        if(false == isInStartFunction)
         {
         	if(guideState == BLGuideState.NotGuideMode)
         	{
@@ -266,7 +266,7 @@ public class BLJudgment : MonoBehaviour
         	}
         	else
         	{
-        	    playerShoot.PrepareBall2();
+        	    playerShoot.PrepareGuideBall();
         	}
 
             needResetUI = true;
@@ -331,7 +331,7 @@ public class BLJudgment : MonoBehaviour
             BasketUpdate();	
         }			
 		
-        if(!isGameOver2)
+        if(!isGameOverSettled)
         {
             GameOverJudge();
         }
@@ -353,9 +353,9 @@ public class BLJudgment : MonoBehaviour
 	
 	void ScoreEffectUpdate()
 	{
-        if(hasScore2)
+        if(hasScoreEffect)
         {
-            hasScore2 = false;
+            hasScoreEffect = false;
             scoreEffect.renderer.enabled = true;
             scoreEffect.localScale = Vector3.zero;
         }
@@ -490,7 +490,7 @@ public class BLJudgment : MonoBehaviour
 
 		if(guideState == BLGuideState.NotGuideMode)                    
 		{
-            isGameOver2 = true;
+            isGameOverSettled = true;
         }
         else
         {
@@ -508,7 +508,7 @@ public class BLJudgment : MonoBehaviour
 			b = false;
 		}
 
-		if(isGameOver2)
+		if(isGameOverSettled)
 		{
 			if(currentScore >= level.threeStarScore)
 			{
@@ -620,7 +620,7 @@ public class BLJudgment : MonoBehaviour
 
         isTimePaused = false;
         isGameOver = false;
-        isGameOver2 = false;
+        isGameOverSettled = false;
 
         playerShoot.isInCoolDownTime = false;
         playerShoot.PrepareBall();
@@ -638,7 +638,7 @@ public class BLJudgment : MonoBehaviour
         {
             hasUIRootChange = true;
             hasUICameraChange = true;
-            hasThreedDCameraChange = true;
+            hasThreeDCameraChange = true;
 
             DDAD.removeAD();
             hasColorBallNotScore = false;

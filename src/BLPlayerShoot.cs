@@ -92,7 +92,7 @@ public class BLPlayerShoot : MonoBehaviour
 	 * 是否允许滑动操作
 	 */
 	public bool hasTouch;
-	public bool hasTouch2;
+	public bool isSamplingTouch;
 	public bool hasShoot;
 	public List<BLTouchPosition> touchList;
 
@@ -111,8 +111,8 @@ public class BLPlayerShoot : MonoBehaviour
 	public Vector3 v0;
 	public Vector3 v1;
 	public float myAngle;
-	public float aaaa;
-	public float bbbb;
+	public float exitActualValue;
+	public float exitCriticalValue;
 	#endregion
 	
 	#region Debug
@@ -165,7 +165,7 @@ public class BLPlayerShoot : MonoBehaviour
 		if(judgment.guideState==BLGuideState.None){
 			PrepareBall();
 		}else{
-			PrepareBall2();
+			PrepareGuideBall();
 		}
 
 		this.touchList = new List<BLTouchPosition>();
@@ -370,7 +370,7 @@ public class BLPlayerShoot : MonoBehaviour
 	/// Guide-mode ball: always a common ball with no quota counting and a fixed wind of 2.0 in
 	/// Direction mode, so the tutorial is repeatable.
 	/// </summary>
-	public void PrepareBall2()
+	public void PrepareGuideBall()
 	{
 		// 球的类型
 		BLBallType ballType = BLBallType.CommonBall;
@@ -420,7 +420,7 @@ public class BLPlayerShoot : MonoBehaviour
 		{
 			judgment.windForce = Vector3.zero;
 		} // end else
-	} // end PrepareBall2()
+	} // end PrepareGuideBall()
 	
 	void Update()
 	{
@@ -447,7 +447,7 @@ public class BLPlayerShoot : MonoBehaviour
 			case TouchPhase.Ended:
 			case TouchPhase.Canceled:
 				this.hasTouch = false;
-				this.hasTouch2 = false;
+				this.isSamplingTouch = false;
 				break;
 			} // end switch
 		} // end if
@@ -543,20 +543,20 @@ public class BLPlayerShoot : MonoBehaviour
 				isHoldBall = true;
 				
 				hasTouch = true;
-				hasTouch2 = true;
+				isSamplingTouch = true;
 				touchList.Clear();
 				touchMoveSpeed = maxTouchMoveSpeed;
 			} // end if
 		} // end if
 		
 		// 计算滑动速度
-		if(hasTouch2 == true)
+		if(isSamplingTouch == true)
 		{
 			// 采集当前触控点信息
 			BLTouchPosition currTouchPos = new BLTouchPosition();
 			currTouchPos.time = Time.time;
-			// In the frame when the touch ends, hasTouch2 is still true, so GetTouch(0) is read
-			// here; with no touches this index would throw.
+			// In the frame when the touch ends, isSamplingTouch is still true, so GetTouch(0) is
+			// read here; with no touches this index would throw.
 			currTouchPos.position = BLUtility.LogicTouchPosition(Input.GetTouch(0).position);
 			touchList.Add(currTouchPos);
 
@@ -625,7 +625,7 @@ public class BLPlayerShoot : MonoBehaviour
 								// now. Clearing isTouchValid keeps the later Ended phase from
 								// shooting twice.
 								isTouchValid = false;
-								hasTouch2 = false;
+								isSamplingTouch = false;
 							} // end if
 						} // end if
 					} // end if
@@ -677,36 +677,36 @@ public class BLPlayerShoot : MonoBehaviour
 					vBall.Normalize();
 
 					// Swipe angle from straight up in degrees; a right swipe is positive.
-					float firstByY = -(Mathf.Atan2(vBall.y, vBall.x) * Mathf.Rad2Deg - 90.0f);
-					BLUtility.slideAngle = "slide angle: " + firstByY;
+					float turnAngle = -(Mathf.Atan2(vBall.y, vBall.x) * Mathf.Rad2Deg - 90.0f);
+					BLUtility.slideAngle = "slide angle: " + turnAngle;
 					
 					if(this.judgment.level.operateMode == BLOperateMode.Strength)
 					{
 						// 拿出投篮者产生的触控旋转
-						firstByY /= 3.0f;
+						turnAngle /= 3.0f;
 					} // end if
 					else if(this.judgment.level.operateMode == BLOperateMode.Direction)
 					{
 						float slideAngle = BLUtility.getPerfectSlideAngle(judgment.windForce.x);
 						// 处理顺风、逆风的滑动角度
-						if(firstByY*slideAngle > 0.0f)
+						if(turnAngle*slideAngle > 0.0f)
 						{
 							// 顺风或逆风，滑动角度值非常有效
-							float ratio = firstByY / slideAngle;
+							float ratio = turnAngle / slideAngle;
 							float percent = 0.25f;
 							float sPercent = 1.0f - percent;
 							ratio = percent * ratio + sPercent;
-							firstByY = roundAngle * ratio;
+							turnAngle = roundAngle * ratio;
 						} // end if
 						else
 						{
 							// 混合风向与滑动产生的响应
-							firstByY /= 4.0f;
+							turnAngle /= 4.0f;
 						} // end else
 					} // end else if
 
 					// 修正球篮角度值，允许玩家修改，并且修改角度是非线性的
-					v0 = Quaternion.AngleAxis(firstByY, Vector3.up) * v0;
+					v0 = Quaternion.AngleAxis(turnAngle, Vector3.up) * v0;
 					
 					// 单独处理普通模式下滑动的响应
 					if(this.judgment.level.operateMode == BLOperateMode.Strength)
@@ -894,4 +894,4 @@ public class BLPlayerShoot : MonoBehaviour
 			ballRigid.velocity = v0;
 		} // end if
 	} // end FixedUpdate()
-} // end class PlayerShoot
+} // end class BLPlayerShoot

@@ -57,4 +57,4 @@ public class BLRootChange : MonoBehaviour
 		if(PlayerPrefs.GetInt("PREFS_NO_AD") == 0)
 			mRoot.manualHeight -= Mathf.RoundToInt(adBarHeight);
 	} // end SetManualHeight()
-} // end class RootChange
+} // end class BLRootChange

@@ -48,4 +48,4 @@ public class BLSceneInit : MonoBehaviour
 	{
 
 	} // end Update()
-} // end class SceneInit
+} // end class BLSceneInit

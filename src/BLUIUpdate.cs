@@ -85,10 +85,10 @@ public class BLUIUpdate : MonoBehaviour
 	
 	private UISlider scoreSlider;
 	
-	private Color cp1 = new Color (1.0f, 1.0f, 1.0f); //White
-	private Color cp2 = new Color (228.0f / 255.0f, 1.0f, 125.0f / 255.0f); //Green一星
-	private Color cp3 = new Color (251.0f / 255.0f, 222.0f / 255.0f, 96.0f / 255.0f); //Yellow二星
-	private Color cp4 = new Color (249.0f / 255.0f, 123 / 255.0f, 33 / 255.0f); //Orange三星
+	private Color whiteColor = new Color (1.0f, 1.0f, 1.0f); //White
+	private Color oneStarColor = new Color (228.0f / 255.0f, 1.0f, 125.0f / 255.0f); //Green一星
+	private Color twoStarColor = new Color (251.0f / 255.0f, 222.0f / 255.0f, 96.0f / 255.0f); //Yellow二星
+	private Color threeStarColor = new Color (249.0f / 255.0f, 123 / 255.0f, 33 / 255.0f); //Orange三星
 	
 	private int starLevel = 0;
 	private int starLevelLast = 0;
@@ -121,7 +121,7 @@ public class BLUIUpdate : MonoBehaviour
 	private UILabel guideResultTextLabel;
 	//guideResultTextLabel->guideResultText_sys.Text
 	private UISysFontLabel guideResultText_sys;
-	private bool trySuccese = false;
+	private bool trySuccess = false;
 	
 	//大图标
 	private UISprite head;
@@ -263,20 +263,20 @@ public class BLUIUpdate : MonoBehaviour
 		//Level	
 		levelNum = GameObject.Find ("/UI Root (2D)/UI Camera/Anchor/Panel/Anchor Bottom/BottomBar/LevelNum").GetComponent<UILabel> ();
 		levelNum_sys = GameObject.Find ("/UI Root (2D)/UI Camera/Anchor/Panel/Anchor Bottom/BottomBar/LevelNum_Sys").GetComponent<UISysFontLabel> ();
-		String temp = String.Empty;
+		String levelName = String.Empty;
 		// An even littleLevel shows as a normal stage N; an odd one shows as "S" stage N. For
 		// example, littleLevel 0 becomes "-1", littleLevel 1 becomes "-S1", and littleLevel 2
 		// becomes "-2".
 		if(judgment.level.littleLevel%2==0)
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
+			levelName="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
 		}
 		else
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-S"+((judgment.level.littleLevel+1)/2);
+			levelName="LEVEL "+(judgment.level.bigLevel+1)+"-S"+((judgment.level.littleLevel+1)/2);
 		}
-		levelNum.text=temp;
-		levelNum_sys.Text=temp;
+		levelNum.text=levelName;
+		levelNum_sys.Text=levelName;
 		
 		levelNum.enabled = false ;
 		
@@ -355,14 +355,14 @@ public class BLUIUpdate : MonoBehaviour
 		
 		// Panels are hidden by shifting them 1000 units right and shown by shifting them back.
 		// Every hide must be paired with exactly one show, or the panel drifts off screen.
-		Vector3 tmp = guideText.localPosition;
+		Vector3 guidePos = guideText.localPosition;
 		//hide it when start
-		tmp.x += 1000f;
-		guideText.localPosition = tmp;
+		guidePos.x += 1000f;
+		guideText.localPosition = guidePos;
 		
-		Vector3 tmp2 = guideResultText.localPosition;
-		tmp2.x += 1000f;
-		guideResultText.localPosition = tmp2;
+		Vector3 resultPos = guideResultText.localPosition;
+		resultPos.x += 1000f;
+		guideResultText.localPosition = resultPos;
 
 		pauseButton = GameObject.Find ("/UI Root (2D)/UI Camera/Anchor/Panel/Anchor TopRight/PauseButton").transform;
 		skipButton = GameObject.Find ("/UI Root (2D)/UI Camera/Anchor/Panel/Anchor BottomRight/SkipButton").transform;
@@ -406,37 +406,37 @@ public class BLUIUpdate : MonoBehaviour
 				guideTextLabel.text = Localization.instance.Get ("Slide the screen to shoot according to the wind power");
 				guideTextLabel_sys.Text= Localization.instance.Get("Slide the screen to shoot according to the wind power");
 			}
-			Vector3 tmp = guideText.localPosition;
+			Vector3 guidePos = guideText.localPosition;
 			//show it when start the guide
-			tmp.x -= 1000f;
-			guideText.localPosition = tmp;
+			guidePos.x -= 1000f;
+			guideText.localPosition = guidePos;
 			
 			handSprite.enabled = true;
 			
-			Vector3 tmp2 = pauseButton.localPosition;
-			pauseButton.localPosition = new Vector3 (-tmp2.x, tmp2.y, tmp2.z);
+			Vector3 pausePos = pauseButton.localPosition;
+			pauseButton.localPosition = new Vector3 (-pausePos.x, pausePos.y, pausePos.z);
 			
-			Vector3 tmp3 = skipButton.localPosition;
-			skipButton.localPosition = new Vector3 (-tmp3.x, tmp3.y, tmp3.z);
+			Vector3 skipPos = skipButton.localPosition;
+			skipButton.localPosition = new Vector3 (-skipPos.x, skipPos.y, skipPos.z);
 		}
 	}
 	
 	//帮助用户更新UITEXT，要通过横竖模式
 	private void ResetUI ()
 	{
-		String temp = String.Empty;
+		String levelName = String.Empty;
 		// This must build the same text as Start so that the level label stays consistent after a
 		// reset.
 		if(judgment.level.littleLevel%2==0)
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
+			levelName="LEVEL "+(judgment.level.bigLevel+1)+"-"+((judgment.level.littleLevel+2)/2);
 		}
 		else
 		{
-			temp="LEVEL "+(judgment.level.bigLevel+1)+"-S"+((judgment.level.littleLevel+1)/2);
+			levelName="LEVEL "+(judgment.level.bigLevel+1)+"-S"+((judgment.level.littleLevel+1)/2);
 		}
-		levelNum.text=temp;
-		levelNum_sys.Text=temp;
+		levelNum.text=levelName;
+		levelNum_sys.Text=levelName;
 		
 	}
 	
@@ -510,27 +510,27 @@ public class BLUIUpdate : MonoBehaviour
 			
 			judgment.guideState = BLGuideState.NotGuideMode;
 			
-			Vector3 tmp2 = pauseButton.localPosition;
-			pauseButton.localPosition = new Vector3 (-tmp2.x, tmp2.y, tmp2.z);
+			Vector3 pausePos = pauseButton.localPosition;
+			pauseButton.localPosition = new Vector3 (-pausePos.x, pausePos.y, pausePos.z);
 			
-			Vector3 tmp3 = skipButton.localPosition;
-			skipButton.localPosition = new Vector3 (-tmp3.x, tmp3.y, tmp3.z);
+			Vector3 skipPos = skipButton.localPosition;
+			skipButton.localPosition = new Vector3 (-skipPos.x, skipPos.y, skipPos.z);
 			
 			handSprite.enabled = false;
 			
-			Vector3 tmpTempA = guideText.localPosition;
+			Vector3 guidePos = guideText.localPosition;
 			// The x < 500 check hides a panel only if it is currently shown, so a panel that is
 			// already hidden doesn't get pushed another 1000 units.
-			if (tmpTempA.x < 500f) {
-				tmpTempA.x += 1000f;
+			if (guidePos.x < 500f) {
+				guidePos.x += 1000f;
 			}
-			guideText.localPosition = tmpTempA;
+			guideText.localPosition = guidePos;
 			
-			Vector3 tmpTempB = guideResultText.localPosition;
-			if (tmpTempB.x < 500f) {
-				tmpTempB.x += 1000f;
+			Vector3 resultPos = guideResultText.localPosition;
+			if (resultPos.x < 500f) {
+				resultPos.x += 1000f;
 			}
-			guideResultText.localPosition = tmpTempB;
+			guideResultText.localPosition = resultPos;
 			
 			judgment.ClearBall ();
 			playerShoot.PrepareBall ();
@@ -541,42 +541,42 @@ public class BLUIUpdate : MonoBehaviour
 		switch (judgment.guideState) {
 		case BLGuideState.FingerMove:
 			if (judgment.guideMode == BLGuideMode.Strength) {
-				Vector3 tempA = hand.localPosition;
-				tempA.y += Time.deltaTime * 360f;
+				Vector3 handPos = hand.localPosition;
+				handPos.y += Time.deltaTime * 360f;
 				// Once the hand passes y = 0 it fades out at 4 alpha per second. After the alpha
 				// drops below zero, it jumps back to its start and resets to opaque, which loops
 				// the hint.
-				if (tempA.y > 0f) {
-					Color colorA = handSprite.color;
-					colorA.a -= Time.deltaTime * 4;
-					handSprite.color = colorA;
+				if (handPos.y > 0f) {
+					Color handColor = handSprite.color;
+					handColor.a -= Time.deltaTime * 4;
+					handSprite.color = handColor;
 					if (handSprite.color.a < 0f) {
-						tempA = startLocalPos;
+						handPos = startLocalPos;
 						handSprite.color = Color.white;
 					}
 				} 
-				hand.localPosition = tempA;
+				hand.localPosition = handPos;
 			} else if (judgment.guideMode == BLGuideMode.Direction) {
-				Vector3 tempB = hand.localPosition;
-				tempB.x += Time.deltaTime * 180f;
-				tempB.y += Time.deltaTime * 360f;
-				if (tempB.y > 0f) {
-					Color colorB = handSprite.color;
-					colorB.a -= Time.deltaTime * 4;
-					handSprite.color = colorB;
+				Vector3 handPos = hand.localPosition;
+				handPos.x += Time.deltaTime * 180f;
+				handPos.y += Time.deltaTime * 360f;
+				if (handPos.y > 0f) {
+					Color handColor = handSprite.color;
+					handColor.a -= Time.deltaTime * 4;
+					handSprite.color = handColor;
 					if (handSprite.color.a < 0f) {
-						tempB = startLocalPos;
+						handPos = startLocalPos;
 						handSprite.color = Color.white;
 					}
 				} 
-				hand.localPosition = tempB;
+				hand.localPosition = handPos;
 			}
 			
 			// The first shot ends the hint, and the guide then waits for that shot's result.
 			if (playerShoot.hasShoot) {
-				Vector3 tmp = guideText.localPosition;
-				tmp.x += 1000f;
-				guideText.localPosition = tmp;
+				Vector3 guidePos = guideText.localPosition;
+				guidePos.x += 1000f;
+				guideText.localPosition = guidePos;
 				
 				handSprite.enabled = false;
 				
@@ -585,9 +585,9 @@ public class BLUIUpdate : MonoBehaviour
 			break;
 		case BLGuideState.PlayerTry:
 			if (playerShoot.hasShoot && judgment.shootState == BLShootState.OverResult) {
-				Vector3 tmp = guideResultText.localPosition;
-				tmp.x -= 1000f;
-				guideResultText.localPosition = tmp;
+				Vector3 resultPos = guideResultText.localPosition;
+				resultPos.x -= 1000f;
+				guideResultText.localPosition = resultPos;
 				
 				UILabel labelA = guideResultText.Find ("GuideTitle").GetComponent<UILabel> ();
 				UILabel labelB = guideResultText.Find ("GuideText").GetComponent<UILabel> ();
@@ -598,14 +598,14 @@ public class BLUIUpdate : MonoBehaviour
 					
 					guideResultTitle_sys .Text=Localization.instance.Get("Unsuccessful");
 					guideResultText_sys  .Text=Localization.instance.Get("Tap screen to try again");
-					trySuccese = false;
+					trySuccess = false;
 				} else {
 					labelA.text = "Congratulations!";
 					labelB.text = "Tap screen to continue!";
 					guideResultTitle_sys .Text=Localization.instance.Get("Congratulations");
 					guideResultText_sys  .Text=Localization.instance.Get("Tap screen to continue");
 					
-					trySuccese = true;
+					trySuccess = true;
 				}
 				judgment.guideState = BLGuideState.TryResult;
 			}
@@ -614,23 +614,23 @@ public class BLUIUpdate : MonoBehaviour
 			// Only a touch that ends on the first finger counts as the tap to continue.
 			if (Input.touchCount > 0) {
 				if (Input.GetTouch (0).phase == TouchPhase.Ended) {
-					if (trySuccese) {
+					if (trySuccess) {
 						judgment.guideState = BLGuideState.NotGuideMode;
 						
-						Vector3 tmp2 = pauseButton.localPosition;
-						pauseButton.localPosition = new Vector3 (-tmp2.x, tmp2.y, tmp2.z);
+						Vector3 pausePos = pauseButton.localPosition;
+						pauseButton.localPosition = new Vector3 (-pausePos.x, pausePos.y, pausePos.z);
 						
-						Vector3 tmp3 = skipButton.localPosition;
-						skipButton.localPosition = new Vector3 (-tmp3.x, tmp3.y, tmp3.z);
+						Vector3 skipPos = skipButton.localPosition;
+						skipButton.localPosition = new Vector3 (-skipPos.x, skipPos.y, skipPos.z);
 					
 						//newadd:2014.7.25
 						playerShoot.PrepareBall();
 					
 						judgment.isSkipGuide = true;
 					} else {
-						Vector3 tmp = guideText.localPosition;
-						tmp.x -= 1000f;
-						guideText.localPosition = tmp;
+						Vector3 guidePos = guideText.localPosition;
+						guidePos.x -= 1000f;
+						guideText.localPosition = guidePos;
 						
 						handSprite.enabled = true;
 						
@@ -638,11 +638,11 @@ public class BLUIUpdate : MonoBehaviour
 						judgment.guideState = BLGuideState.FingerMove;
 					
 						//newadd:2014.7.25
-						playerShoot.PrepareBall2();
+						playerShoot.PrepareGuideBall();
 					}
-					Vector3 tmp4 = guideResultText.localPosition;
-					tmp4.x += 1000f;
-					guideResultText.localPosition = tmp4;
+					Vector3 resultPos = guideResultText.localPosition;
+					resultPos.x += 1000f;
+					guideResultText.localPosition = resultPos;
 				}
 			}
 			break;
@@ -650,10 +650,10 @@ public class BLUIUpdate : MonoBehaviour
 	}
 	
 	void SportiveScoreUpdate () {
-		// hasScore3 is a one-shot flag, cleared here, that starts the "+X" popup. On a perfect
+		// hasScorePopup is a one-shot flag, cleared here, that starts the "+X" popup. On a perfect
 		// shot, nothingSprite fades along with it.
-		if (judgment.hasScore3) {
-			judgment.hasScore3 = false;
+		if (judgment.hasScorePopup) {
+			judgment.hasScorePopup = false;
 		
 			sportiveScore_sys.enabled = true;
 			sportiveScore_sys.Text = "+" + judgment.currentShootScore;
@@ -664,10 +664,10 @@ public class BLUIUpdate : MonoBehaviour
 			}
 		}
 		if (sportiveScore_sys.enabled) {
-			Color tmpColorA=sportiveScore_sys.color;
-			Color tmpColorB=nothingSprite.color;
-			sportiveScore_sys.color=new Color(tmpColorA.r,tmpColorA.g,tmpColorA.b,sportiveScoreAlpha) ;
-			nothingSprite.color=new Color(tmpColorB.r,tmpColorB.g,tmpColorB.b,sportiveScoreAlpha) ;
+			Color scoreColor=sportiveScore_sys.color;
+			Color nothingColor=nothingSprite.color;
+			sportiveScore_sys.color=new Color(scoreColor.r,scoreColor.g,scoreColor.b,sportiveScoreAlpha) ;
+			nothingSprite.color=new Color(nothingColor.r,nothingColor.g,nothingColor.b,sportiveScoreAlpha) ;
 			
 			// Alpha drops by 1.5 per second, so the popup fades out in about 0.67 seconds. It is
 			// disabled on the first frame that alpha falls below zero.
@@ -682,11 +682,11 @@ public class BLUIUpdate : MonoBehaviour
 	
 	/// <summary>
 	/// This maps the score onto a bar split into three equal thirds, one for each star threshold.
-	/// The result is also written back to judgment.sliderValue. Once isGameOver2 is set, the bar
+	/// The result is also written back to judgment.sliderValue. Once isGameOverSettled is set, the bar
 	/// and that shared value stop updating.
 	/// </summary>
 	private void ScoreSliderUpdate () {
-		if (judgment.isGameOver2) {
+		if (judgment.isGameOverSettled) {
 			return;
 		}
 		if (judgment.currentScore < judgment.level.oneStarScore) {
