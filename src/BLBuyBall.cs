@@ -16,14 +16,14 @@ public class BLBuyBall : MonoBehaviour {
 		if(is_purchased) {
 			for(int i = 1; i <= 6; i++) {
 				bool is_selected = (i == BLDataShare.Instance.rcvLogin.game.balls[i - 1]);
-				GameObject obj = GameObject.Find("ballItem" + i.ToString()).transform.Find("lock").gameObject;
-				obj.GetComponent<UISprite>().spriteName = (is_selected ? "dhk_1" : "lock");
-                obj.GetComponent<UISprite>().MakePixelPerfect();
+				GameObject lockItem = GameObject.Find("ballItem" + i.ToString()).transform.Find("lock").gameObject;
+				lockItem.GetComponent<UISprite>().spriteName = (is_selected ? "dhk_1" : "lock");
+                lockItem.GetComponent<UISprite>().MakePixelPerfect();
 
 			}
-			GameObject obj2 = transform.Find("lock").gameObject;
-			obj2.GetComponent<UISprite>().spriteName = "dhk_2";
-          	obj2.GetComponent<UISprite>().MakePixelPerfect();
+			GameObject selectedLock = transform.Find("lock").gameObject;
+			selectedLock.GetComponent<UISprite>().spriteName = "dhk_2";
+          	selectedLock.GetComponent<UISprite>().MakePixelPerfect();
 			BLDataShare.Instance.rcvLogin.game.ballID = (uint)ball_id;
 			//save
 			BLUserGame.serialize(BLDataShare.Instance.rcvLogin.game);	

@@ -7,17 +7,17 @@ public class BLBuyBallInit : MonoBehaviour {
 		uint id = BLDataShare.Instance.rcvLogin.game.ballID;
 		transform.Find("ballItem" + id.ToString()).GetComponent<BLBuyBall>().init();
 		
-		UISysFontLabel testLabel = transform.Find("restoreButton").Find("restoreLabel").GetComponent<UISysFontLabel>();
-		testLabel.Text = "Restore";
-		testLabel.MakePixelPerfect();
-		testLabel.Update();
+		UISysFontLabel restoreLabel = transform.Find("restoreButton").Find("restoreLabel").GetComponent<UISysFontLabel>();
+		restoreLabel.Text = "Restore";
+		restoreLabel.MakePixelPerfect();
+		restoreLabel.Update();
 		
-		GameObject gameObject = transform.Find("closeButton2").gameObject;
-		gameObject.GetComponent<UIImageButton>().normalSprite = gameObject.GetComponent<UIImageButton>().normalSprite + BLDataShare.Instance.suffix;
-		gameObject.GetComponent<UIImageButton>().hoverSprite = gameObject.GetComponent<UIImageButton>().hoverSprite + BLDataShare.Instance.suffix;
-		gameObject.GetComponent<UIImageButton>().pressedSprite = gameObject.GetComponent<UIImageButton>().pressedSprite + BLDataShare.Instance.suffix;
-		gameObject.GetComponentInChildren<UISprite>().spriteName = gameObject.GetComponentInChildren<UISprite>().spriteName + BLDataShare.Instance.suffix;
-		gameObject.GetComponentInChildren<UISprite>().MakePixelPerfect();
+		GameObject closeButton = transform.Find("closeButton2").gameObject;
+		closeButton.GetComponent<UIImageButton>().normalSprite = closeButton.GetComponent<UIImageButton>().normalSprite + BLDataShare.Instance.suffix;
+		closeButton.GetComponent<UIImageButton>().hoverSprite = closeButton.GetComponent<UIImageButton>().hoverSprite + BLDataShare.Instance.suffix;
+		closeButton.GetComponent<UIImageButton>().pressedSprite = closeButton.GetComponent<UIImageButton>().pressedSprite + BLDataShare.Instance.suffix;
+		closeButton.GetComponentInChildren<UISprite>().spriteName = closeButton.GetComponentInChildren<UISprite>().spriteName + BLDataShare.Instance.suffix;
+		closeButton.GetComponentInChildren<UISprite>().MakePixelPerfect();
 	}
 
 }

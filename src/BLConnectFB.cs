@@ -85,7 +85,7 @@ public class BLConnectFB : MonoBehaviour
 		}
 	}
 	
-	private void WXShareAppLinkDelegate (DDWXErrCode code, string error) {
+	private void WXShareAppLinkDidFinish (DDWXErrCode code, string error) {
 		switch(code) {
 		case DDWXErrCode.DDWXErrCodeUserCancel:
 			break;
@@ -137,7 +137,7 @@ public class BLConnectFB : MonoBehaviour
 		if (isCN && DDWeixin.isInstalled() && DDWeixin.isTimeLineSupported()) {
 			string title = Localization.instance.Get ("Crazy Basketball");
 			string message = Localization.instance.Get ("Invite Friends Tips");
-    		DDWeixin.shareAppLink(WXShareAppLinkDelegate, 
+    		DDWeixin.shareAppLink(WXShareAppLinkDidFinish, 
                               title, 
                               message, 
                               "https://play.google.com/store/apps/details?id=com.example.android.basketball", 
@@ -157,7 +157,7 @@ public class BLConnectFB : MonoBehaviour
 	
 	void OnDisable() {
 		BLFacebook.Instance.unRegisterEvent(new FBLoginDelegate(FBLoginDidFinish));
-		DDWeixin.unRegisterEvent(new WXShareAppLinkDelegate(WXShareAppLinkDelegate));
+		DDWeixin.unRegisterEvent(new WXShareAppLinkDelegate(WXShareAppLinkDidFinish));
 		BLDataShare.Instance.unRegisterLoginEvent(new loginDidFinish(loginDidFinishCallback));
 	}
 

@@ -186,20 +186,20 @@ public class BLDataShare
 
   private void loginDidFinish(BLInterface net, BLRcvLogin result)
   {
-    BLTransformLogin transform = gameObject.GetComponent<BLTransformLogin>();
-    if (null != transform)
+    BLTransformLogin transformLogin = gameObject.GetComponent<BLTransformLogin>();
+    if (null != transformLogin)
     {
-      GameObject.Destroy(transform);
+      GameObject.Destroy(transformLogin);
     }
 
     if (result.status == BLStatus.statusSuccess)
     {
       BLChartboostConfig.serialize(result.chartboost);
 
-      int currentspan = PlayerPrefs.GetInt("PREFS_SECONDS_PER_WHISTLE", BLConstants.DEFAULT_SECONDS_PER_WHISTLE);
+      int currentSpan = PlayerPrefs.GetInt("PREFS_SECONDS_PER_WHISTLE", BLConstants.DEFAULT_SECONDS_PER_WHISTLE);
       // The interval defaults to 1800 seconds. It is stored only when the server gives a positive
       // value that differs from the current one, and spanChanged runs after saving.
-      if (result.secondsPerLife > 0 && result.secondsPerLife != currentspan)
+      if (result.secondsPerLife > 0 && result.secondsPerLife != currentSpan)
       {
         PlayerPrefs.SetInt("PREFS_SECONDS_PER_WHISTLE", (int)result.secondsPerLife);
         PlayerPrefs.Save();

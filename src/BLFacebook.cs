@@ -48,7 +48,7 @@ public class BLFacebook {
 
 			if( !exist ) {
 				this.startActivity();
-				DDFacebook.login(this.FBLoginDelegate);
+				DDFacebook.login(this.FBLoginDidFinish);
 			}
 		} while(false);
 
@@ -63,7 +63,7 @@ public class BLFacebook {
 		}
 	}
 	
-	private void FBLoginDelegate(string error, string uid, string nick, string avatar, string gender, string accessToken, double expirationDate) {
+	private void FBLoginDidFinish(string error, string uid, string nick, string avatar, string gender, string accessToken, double expirationDate) {
 		// Each step stops the indicator on return and restarts it before the next request, keeping
 		// it up through login, friends and bind.
 		this.stopActivity();
@@ -80,7 +80,7 @@ public class BLFacebook {
 			PlayerPrefs.SetString("PREFS_FACEBOOK_AVATAR", avatar);
 
 			this.startActivity();
-			DDFacebook.getFriends(this.FBGetFriendsDelegate);
+			DDFacebook.getFriends(this.FBGetFriendsDidFinish);
 		}
 		else {
 			if(this.loginEvent != null) {
@@ -91,7 +91,7 @@ public class BLFacebook {
 		}
 	}
 
-	private void FBGetFriendsDelegate(string error, string friendsJsonArray) {
+	private void FBGetFriendsDidFinish(string error, string friendsJsonArray) {
 		this.stopActivity();
 
 		if(string.IsNullOrEmpty(error)) {
@@ -124,9 +124,9 @@ public class BLFacebook {
 
 		this.netUpload = null;
 
-		BLTransformUpload _upload = BLDataShare.Instance.gameObject.GetComponent<BLTransformUpload>();
-		if( null != _upload ) {
-			Object.Destroy( _upload );
+		BLTransformUpload upload = BLDataShare.Instance.gameObject.GetComponent<BLTransformUpload>();
+		if( null != upload ) {
+			Object.Destroy( upload );
 		}
 
 		if( BLStatus.statusSuccess == result.status ) {

@@ -27,11 +27,11 @@ public class BLLBReplay : MonoBehaviour
 			Destroy (transform.parent.parent.parent.gameObject);
 			BLUtility.setCurrentStage(judgment.level.bigLevel);
 			BLUtility.setCurrentLevel(judgment.level.bigLevel,judgment.level.littleLevel);
-			GameObject ReadyView = Instantiate(judgment.prefabReadyView) as GameObject;
+			GameObject readyView = Instantiate(judgment.prefabReadyView) as GameObject;
 			// The ready view is parented under Panel and then given scale 1 and z of -2.
-			ReadyView.transform.parent = GameObject.Find("Panel").transform;
-			ReadyView.transform.localScale = new Vector3(1f,1f,1f);
-			ReadyView.transform.localPosition = new Vector3(0f,0f,-2f);
+			readyView.transform.parent = GameObject.Find("Panel").transform;
+			readyView.transform.localScale = new Vector3(1f,1f,1f);
+			readyView.transform.localPosition = new Vector3(0f,0f,-2f);
 		}else{
 			BLUtility.showLifeInGame();
 		}

@@ -65,10 +65,10 @@ public class BLLevelInit : MonoBehaviour
 			UISprite star2 = itemInstance.transform.Find("lvStar2").GetComponent<UISprite>();
 			UISprite star3 = itemInstance.transform.Find("lvStar3").GetComponent<UISprite>();
 			
-			int labelObject = i+1;
+			int levelNumber = i+1;
 			// Even one-based cells are special levels, and their lock state comes only from the
 			// shared special flag, not from per-level progress.
-			bool isSpecial = (labelObject % 2) == 0 ;
+			bool isSpecial = (levelNumber % 2) == 0 ;
 			bool isUnlocked = BLUtility.isLevelUnlocked(BLUtility.getCurrentStage(), i);
 			
 			if(isSpecial){
@@ -93,14 +93,14 @@ public class BLLevelInit : MonoBehaviour
 				lvNumber.font = Resources.Load("FontRef/SPFontRef", typeof(UIFont)) as UIFont;
 				// Special cells are labelled s1, s2, ... and normal cells 1, 2, ...; cell index 4
 				// shows "3" and index 5 shows "s3".
-				lvNumber.text = "s"+((labelObject) / 2).ToString();
+				lvNumber.text = "s"+((levelNumber) / 2).ToString();
 				lvNumber.transform.localPosition -= new Vector3(0,15,0);
 				
 			}
 			else
 			{
 				lvNumber.font = Resources.Load("FontRef/GKFontRef", typeof(UIFont)) as UIFont;
-				lvNumber.text = ((labelObject + 1) / 2).ToString();
+				lvNumber.text = ((levelNumber + 1) / 2).ToString();
 			}
 
 			if(isUnlocked)

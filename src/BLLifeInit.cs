@@ -109,11 +109,11 @@ public class BLLifeInit : MonoBehaviour
 		{
 			int nowSeconds = (int)BLUtility.ConvertToUnixTimestamp(System.DateTime.Now);
 			
-			int getTime = PlayerPrefs.GetInt("PREFS_WHISTLE_CHANGE_TIME");
+			int changeTime = PlayerPrefs.GetInt("PREFS_WHISTLE_CHANGE_TIME");
 			int lifeSpan = BLUtility.getLifeSpan();
 			// Time left in the current interval: with a 1800 s span and 2000 s since the change
 			// time, 1800 - 200 = 1600 s, shown as 26:40.
-			int totalSeconds = (lifeSpan - (nowSeconds - getTime) % lifeSpan);
+			int totalSeconds = (lifeSpan - (nowSeconds - changeTime) % lifeSpan);
 			
 			// The hour part is dropped, so spans of an hour or more show only minutes and seconds.
 			int totalMinutes = totalSeconds % 3600 / 60;

@@ -36,9 +36,9 @@ public class BLLobbyInit : MonoBehaviour
 	private bool mailBigger = true;
 	
 	private BLInterfaceGift giftService;
-	private BLSend SDLife;
-	private BLSendLife SDSendLife;
-	private BLSendConfirmLife SDConfirmLife;
+	private BLSend lifeData;
+	private BLSendLife sendLifeData;
+	private BLSendConfirmLife confirmLifeData;
 	
 	
 	private void setMultiLanguage()
@@ -108,8 +108,8 @@ public class BLLobbyInit : MonoBehaviour
 	private void sendLifeRequest()
 	{
 		int nowSeconds = (int)BLUtility.ConvertToUnixTimestamp(System.DateTime.Now);
-		giftService.lifeRequests(SDLife);
-		giftService.lifeReceives(SDLife);
+		giftService.lifeRequests(lifeData);
+		giftService.lifeReceives(lifeData);
 		// The request time is stored so Update can repeat the poll five minutes later.
 		PlayerPrefs.SetInt("PREFS_LIFE_REQ_RCV_TIME", nowSeconds);
 	}
@@ -157,17 +157,17 @@ public class BLLobbyInit : MonoBehaviour
 			
 			int nowSeconds = (int)BLUtility.ConvertToUnixTimestamp(System.DateTime.Now);
 			
-			int getTime = PlayerPrefs.GetInt("PREFS_WHISTLE_CHANGE_TIME");
+			int changeTime = PlayerPrefs.GetInt("PREFS_WHISTLE_CHANGE_TIME");
 			
 			int lifeSpan = BLUtility.getLifeSpan();
 			
 			// Each full span since the change time earns one life: 3700 s with an 1800 s span
 			// gives 2.
-			int intervalTimes = (nowSeconds - getTime) / lifeSpan;
+			int intervalTimes = (nowSeconds - changeTime) / lifeSpan;
 			
 			BLUtility.addLife(intervalTimes, false);
 			
-			totalSeconds = (lifeSpan - (nowSeconds - getTime) % lifeSpan);
+			totalSeconds = (lifeSpan - (nowSeconds - changeTime) % lifeSpan);
 			
 			int totalMinutes = totalSeconds % 3600 / 60;
 			int leftSeconds = totalSeconds % 3600 % 60;
@@ -261,25 +261,25 @@ public class BLLobbyInit : MonoBehaviour
 		giftService.confirmLifeDelegate = this.confirmLifeCallback;
 		
 
-		SDLife = new BLSend();
-		SDLife.fillData();
+		lifeData = new BLSend();
+		lifeData.fillData();
 		
-		SDSendLife = new BLSendLife();
-		SDSendLife.fillData();
+		sendLifeData = new BLSendLife();
+		sendLifeData.fillData();
 		
-		SDConfirmLife = new BLSendConfirmLife();
-		SDConfirmLife.fillData();
+		confirmLifeData = new BLSendConfirmLife();
+		confirmLifeData.fillData();
 	}
 	
 	public void sendLife()
 	{
-		SDSendLife.friendsJson = BLDataShare.Instance.sendJsonStr;
-		giftService.sendLife(SDSendLife);
+		sendLifeData.friendsJson = BLDataShare.Instance.sendJsonStr;
+		giftService.sendLife(sendLifeData);
 	}
 	public void confirmLife()
 	{
-		SDConfirmLife.friendsJson = BLDataShare.Instance.rcvJsonStr;
-		giftService.confirmLife(SDConfirmLife);
+		confirmLifeData.friendsJson = BLDataShare.Instance.rcvJsonStr;
+		giftService.confirmLife(confirmLifeData);
 	}
 	
 	public void lifeRequestsCallback(BLInterface net, BLRcvLives result)

@@ -42,15 +42,15 @@ public class BLLoginInit : MonoBehaviour
 	void Awake () {
         if (null == BLDataShare.Instance.gameObject)
         {
-            GameObject bobj = new GameObject("Share Game object");
-            bobj.AddComponent<DDAD>();
-            bobj.AddComponent<DDIAP>();
-            bobj.AddComponent<DDFacebook>();
-            bobj.AddComponent<DDAplication>();
-            bobj.AddComponent<DDWeixin>();
-            bobj.AddComponent<BLOnKeyDown>();
-            BLDataShare.Instance.gameObject = bobj;
-            DontDestroyOnLoad(bobj);
+            GameObject shareObject = new GameObject("Share Game object");
+            shareObject.AddComponent<DDAD>();
+            shareObject.AddComponent<DDIAP>();
+            shareObject.AddComponent<DDFacebook>();
+            shareObject.AddComponent<DDAplication>();
+            shareObject.AddComponent<DDWeixin>();
+            shareObject.AddComponent<BLOnKeyDown>();
+            BLDataShare.Instance.gameObject = shareObject;
+            DontDestroyOnLoad(shareObject);
         }
 	}
 	

@@ -155,37 +155,37 @@ public class BLReadyInit : MonoBehaviour {
         {
             for (int i = 0; i < rankListWithin100.Count; ++i)
             {
-                GameObject goCell2 = (GameObject)Instantiate(Resources.Load(BLDataShare.Instance.IsPlayingGame ? "GUI/rankCellInGame" : "GUI/rankCell"));
-                goCell2.transform.parent = rankGrid.transform;
-                goCell2.transform.localPosition = new Vector3(0, 0, -2);
-                goCell2.transform.localScale = new Vector3(1, 1, 1);
+                GameObject goFriendCell = (GameObject)Instantiate(Resources.Load(BLDataShare.Instance.IsPlayingGame ? "GUI/rankCellInGame" : "GUI/rankCell"));
+                goFriendCell.transform.parent = rankGrid.transform;
+                goFriendCell.transform.localPosition = new Vector3(0, 0, -2);
+                goFriendCell.transform.localScale = new Vector3(1, 1, 1);
 
-                NGUITools.Destroy(goCell2.GetComponent<UIPanel>());
+                NGUITools.Destroy(goFriendCell.GetComponent<UIPanel>());
 
-                UISysFontLabel nameLabel2 = goCell2.transform.Find("nameLabel").GetComponent<UISysFontLabel>();
-                nameLabel2.Text = rankListWithin100[i].game.nick;
-                nameLabel2.Update();
+                UISysFontLabel friendNameLabel = goFriendCell.transform.Find("nameLabel").GetComponent<UISysFontLabel>();
+                friendNameLabel.Text = rankListWithin100[i].game.nick;
+                friendNameLabel.Update();
 
-                UISysFontLabel coinLabel2 = goCell2.transform.Find("coinLabel").GetComponent<UISysFontLabel>();
-                coinLabel2.Text = rankListWithin100[i].score.ToString();
-                coinLabel2.Update();
+                UISysFontLabel friendCoinLabel = goFriendCell.transform.Find("coinLabel").GetComponent<UISysFontLabel>();
+                friendCoinLabel.Text = rankListWithin100[i].score.ToString();
+                friendCoinLabel.Update();
 
-                UISysFontLabel rankNo2 = goCell2.transform.Find("rankNo").GetComponent<UISysFontLabel>();
-                rankNo2.Text = (rankListWithin100[i].score > selfScore ? i + 1 : i + 2).ToString();
-                rankNo2.Update();
+                UISysFontLabel friendRankNo = goFriendCell.transform.Find("rankNo").GetComponent<UISysFontLabel>();
+                friendRankNo.Text = (rankListWithin100[i].score > selfScore ? i + 1 : i + 2).ToString();
+                friendRankNo.Update();
 
                 rankGrid.repositionNow = true;
             }
         }
 
-        GameObject goCell3 = (GameObject)Instantiate(Resources.Load(BLDataShare.Instance.IsPlayingGame ? "GUI/friendCellInGame" : "GUI/friendCell"));
-        goCell3.transform.parent = rankGrid.transform;
-        goCell3.transform.localPosition = new Vector3(0, 0, -2);
-        goCell3.transform.localScale = new Vector3(1, 1, 1);
+        GameObject goInviteCell = (GameObject)Instantiate(Resources.Load(BLDataShare.Instance.IsPlayingGame ? "GUI/friendCellInGame" : "GUI/friendCell"));
+        goInviteCell.transform.parent = rankGrid.transform;
+        goInviteCell.transform.localPosition = new Vector3(0, 0, -2);
+        goInviteCell.transform.localScale = new Vector3(1, 1, 1);
         
-        NGUITools.Destroy(goCell3.GetComponent<UIPanel>());
+        NGUITools.Destroy(goInviteCell.GetComponent<UIPanel>());
 
-        UISysFontLabel fbLabel = goCell3.transform.Find("fbLabel").GetComponent<UISysFontLabel>();
+        UISysFontLabel fbLabel = goInviteCell.transform.Find("fbLabel").GetComponent<UISysFontLabel>();
         fbLabel.Text = Localization.instance.Get("Invite Friends");
         fbLabel.Update();
         fbLabel.MakePixelPerfect();

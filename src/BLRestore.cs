@@ -36,9 +36,9 @@ public class BLRestore : MonoBehaviour
                     }
                 }
 
-                GameObject goBuyBallView2 = GameObject.FindGameObjectWithTag("buyBallViewTag");
-                BLBuyBall buyBall2 = goBuyBallView2.transform.Find("ballItem" + ball_id).GetComponent<BLBuyBall>();
-                buyBall2.init();
+                GameObject goView = GameObject.FindGameObjectWithTag("buyBallViewTag");
+                BLBuyBall selectedBall = goView.transform.Find("ballItem" + ball_id).GetComponent<BLBuyBall>();
+                selectedBall.init();
                 BLUserGame.serialize(BLDataShare.Instance.rcvLogin.game);
             }
         }

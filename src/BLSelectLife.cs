@@ -7,21 +7,21 @@ public class BLSelectLife : MonoBehaviour {
 		checkbox.isChecked = !checkbox.isChecked;
 		// The object's name must be the friend's uid as unsigned digits, or uint.Parse throws
 		// before any list changes.
-		uint name = uint.Parse(this.name);
+		uint uid = uint.Parse(this.name);
 		// isSend picks which list the tick edits; the JSON string is rebuilt after every change so
 		// it always matches that list.
 		if(BLDataShare.Instance.isSend){
 			if(checkbox.isChecked){
-				BLDataShare.Instance.sendList.Add(name);
+				BLDataShare.Instance.sendList.Add(uid);
 			}else{
-				BLDataShare.Instance.sendList.Remove(name);
+				BLDataShare.Instance.sendList.Remove(uid);
 			}
 			BLDataShare.Instance.sendJsonStr = BLUtility.convertListToJson(BLDataShare.Instance.sendList);
 		}else{
 			if(checkbox.isChecked){
-				BLDataShare.Instance.rcvList.Add(name);
+				BLDataShare.Instance.rcvList.Add(uid);
 			}else{
-				BLDataShare.Instance.rcvList.Remove(name);
+				BLDataShare.Instance.rcvList.Remove(uid);
 			}
 			BLDataShare.Instance.rcvJsonStr = BLUtility.convertListToJson(BLDataShare.Instance.rcvList);
 		}

@@ -17,7 +17,7 @@ public class BLURL
 	public const string		URL_LIFE_REQUEST		="/friend/asklife/received/v1.0";	//RECEIVED LIFE REQUEST
 	public const string		URL_SEND_LIFE			="/friend/givelife/v1.0";			//send life to friends
 	public const string		URL_RECEIVE_LIFE		="/friend/givelife/list/v1.0";		//receive lives
-	public const string		URL_ACCPET_LIFE			="/friend/givelife/accept/v1.0";
+	public const string		URL_ACCEPT_LIFE			="/friend/givelife/accept/v1.0";
 	
 	public const string		URL_FACEBOOK_BIND		="/friend/bind/facebook/v1.0";
 	public const string		URL_UPLOAD_SCORE		="/ranking/upload/levelscore/v1.0";
@@ -41,7 +41,7 @@ public class BLURL
 	/// <summary>
 	/// {2:f} formats expireDate with two decimals by default.
 	/// </summary>
-	public const string	URL_FIELDS_FACEBOOK_BLIND		="facebookuid={0:s}&accesstoken={1:s}&expirationdate={2:f}&fbuids={3:s}&nickname={4:s}";
+	public const string	URL_FIELDS_FACEBOOK_BIND		="facebookuid={0:s}&accesstoken={1:s}&expirationdate={2:f}&fbuids={3:s}&nickname={4:s}";
 	public const string	URL_FIELDS_ASKFOR_LIFE			="fbuids={0:s}"; //友播账号列表
 	public const string	URL_FIELDS_SEND_LIFE			="fuids={0:s}";	//友播账号列表
 	public const string	URL_FIELDS_ACCEPT_LIFE			="fuids={0:s}"; //发送方友播账号列表(主要用于识别头像信息)

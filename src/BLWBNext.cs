@@ -9,15 +9,15 @@ public class BLWBNext : MonoBehaviour {
 	}
 	
 	void OnClick () {
-		bool isChangeHurryView = true;
-		bool isSpecialGiftEnable = true;
+		bool isShowReadyView = true;
+		bool isSpecialEnable = true;
 		if (PlayerPrefs.GetInt("PREFS_SPECIAL_ENABLE") == 0){
-			isSpecialGiftEnable = false;
+			isSpecialEnable = false;
 		}
 		else{
-			isSpecialGiftEnable = true;
+			isSpecialEnable = true;
 		}
-		if (isSpecialGiftEnable){
+		if (isSpecialEnable){
 			if (judgment.level.littleLevel == 29){
 				Destroy(transform.parent.parent.parent.gameObject);
 				BLDataShare.Instance.sceneName = "Lobby";
@@ -30,7 +30,7 @@ public class BLWBNext : MonoBehaviour {
 					BLUtility.setCurrentStage(judgment.level.bigLevel + 1);
 				    BLUtility.setCurrentLevel(judgment.level.bigLevel + 1, 0);
 				}
-				isChangeHurryView = false;
+				isShowReadyView = false;
 			}else{
 				int bigLevel = judgment.level.bigLevel;
 				int littleLevel = judgment.level.littleLevel + 1;
@@ -57,7 +57,7 @@ public class BLWBNext : MonoBehaviour {
 					BLUtility.setCurrentStage(judgment.level.bigLevel + 1);
 				    BLUtility.setCurrentLevel(judgment.level.bigLevel + 1, 0);
 				}
-				isChangeHurryView = false;
+				isShowReadyView = false;
 			}else{
 				BLLevel level = BLUtility.levels[judgment.level.bigLevel * BLConstants.littleLevelAmount + judgment.level.littleLevel + 2];
 				level.bigLevel = judgment.level.bigLevel;
@@ -66,7 +66,7 @@ public class BLWBNext : MonoBehaviour {
 				Destroy(transform.parent.parent.parent.gameObject);
 			}
 		}
-		if (isChangeHurryView){
+		if (isShowReadyView){
 			BLUtility.setCurrentStage(judgment.level.bigLevel);
 		    BLUtility.setCurrentLevel(judgment.level.bigLevel, judgment.level.littleLevel);
 			GameObject obj = (GameObject)Instantiate(judgment.prefabReadyView);
