@@ -175,15 +175,15 @@ public class BLBallHandle : MonoBehaviour
 		
 		if (shootState == BLShootState.CarryOn)
 		{
-			Vector2 bodyPosition2D = new Vector2(hoopTransform.position.x, hoopTransform.position.z);
-			Vector2 curPosition2D = new Vector2(this.transform.position.x, this.transform.position.z);
+			Vector2 hoopPosition2D = new Vector2(hoopTransform.position.x, hoopTransform.position.z);
+			Vector2 ballPosition2D = new Vector2(this.transform.position.x, this.transform.position.z);
 			
 			if (this.transform.position.y < hoopTransform.position.y)
 			{
 				// Scored when the ball center is at most 0.225 below the hoop and within 0.225 of
 				// its center across the ground plane, while not touching the rim.
 				if (this.transform.position.y > hoopTransform.position.y - 0.225f &&
-					Vector2.Distance(bodyPosition2D, curPosition2D) < 0.225f && 
+					Vector2.Distance(hoopPosition2D, ballPosition2D) < 0.225f && 
 					!hasCollideWithHoopSustain)
 				{
 					// 投篮成功
@@ -231,8 +231,8 @@ public class BLBallHandle : MonoBehaviour
 						else
 						{
 							/// 不满足动量判定，完全按坐标位置判定
-							bodyPosition2D = new Vector2(hoopTransform.position.x, hoopTransform.position.z);
-							curPosition2D = 	new Vector2(this.transform.position.x, this.transform.position.z);
+							hoopPosition2D = new Vector2(hoopTransform.position.x, hoopTransform.position.z);
+							ballPosition2D = 	new Vector2(this.transform.position.x, this.transform.position.z);
 						
 							float perfectRadius = 0;
 							// At exactly 6.0 from the basket the perfect radius grows from 0.08 to
@@ -246,7 +246,7 @@ public class BLBallHandle : MonoBehaviour
 								perfectRadius = 0.08f;
 							}
 							
-							if (Vector2.Distance(bodyPosition2D, curPosition2D) < perfectRadius)
+							if (Vector2.Distance(hoopPosition2D, ballPosition2D) < perfectRadius)
 							{
 								// 完美进球
 								shootState = BLShootState.FinalResult;

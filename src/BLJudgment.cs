@@ -497,15 +497,15 @@ public class BLJudgment : MonoBehaviour
             return;
         }
 
-        bool b = false;
+        bool isWin = false;
         if(currentScore >= level.oneStarScore)
         {
-            b = true;
+            isWin = true;
         }
 		
 		if(hasColorBallNotScore)
 		{
-			b = false;
+			isWin = false;
 		}
 
 		if(isGameOverSettled)
@@ -527,7 +527,7 @@ public class BLJudgment : MonoBehaviour
                 starNum = 0;
 			}
 
-			if(b)
+			if(isWin)
 			{
 				BLUtility.aloneLoadChartBoost();
                 UpdateRecordData();
@@ -682,11 +682,11 @@ public class BLJudgment : MonoBehaviour
 
 	void BasketUpdate()                        
 	{
-		Vector3 temp = Vector3.zero;
+		Vector3 offset = Vector3.zero;
 		
         if(md == MoveDirection.LEFT)
         {
-            temp.x = speed * Time.deltaTime;
+            offset.x = speed * Time.deltaTime;
 			
             if(basketTransform.position.x > moveMax)
             {
@@ -695,14 +695,14 @@ public class BLJudgment : MonoBehaviour
 		}
         else if(md == MoveDirection.RIGHT)
         {
-            temp.x = -speed * Time.deltaTime;
+            offset.x = -speed * Time.deltaTime;
             if (basketTransform.position.x < moveMin)
             {
                 md = MoveDirection.LEFT;
 			}
 		}
 		
-        basketTransform.Translate(temp);
+        basketTransform.Translate(offset);
 
         basketNet.AddForceAtPosition(new Vector3(0, 1.0f, 0), Vector3.zero, 1.0f);
     }

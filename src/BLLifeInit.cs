@@ -63,9 +63,9 @@ public class BLLifeInit : MonoBehaviour
 		
 		GameObject nextLabel = transform.Find("nextLabel").gameObject;
 		nextLabel.SetActive(!hasLife);
-		UISysFontLabel nextUISysFontLabel = nextLabel.GetComponent<UISysFontLabel>();
-		nextUISysFontLabel.Text = Localization.instance.Get("Next Life");
-		nextUISysFontLabel.Update();
+		UISysFontLabel nextLifeLabel = nextLabel.GetComponent<UISysFontLabel>();
+		nextLifeLabel.Text = Localization.instance.Get("Next Life");
+		nextLifeLabel.Update();
 		
 		GameObject timeLabelGO = transform.Find("timeLabel").gameObject;
 		timeLabelGO.SetActive(!hasLife);

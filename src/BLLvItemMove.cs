@@ -120,8 +120,8 @@ public class BLLvItemMove : MonoBehaviour
         }
         else
         {
-            string shortenMessage = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
-            BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, null, Localization.instance.Get("OK"));
+            string errorMsg = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
+            BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), errorMsg, null, Localization.instance.Get("OK"));
         }
     }
 }

@@ -61,14 +61,14 @@ public class BLReadyBuyBall : MonoBehaviour
         }
         else
         {
-            string shortenMessage = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
+            string errorMsg = string.IsNullOrEmpty(error) ? Localization.instance.Get("Connect server failed") : error;
             if (BLDataShare.Instance.IsPlayingGame)
             {
-                BLUtility.showPopViewInGame(Localization.instance.Get("Purchase failed!"), shortenMessage, null, Localization.instance.Get("OK"), string.Empty);
+                BLUtility.showPopViewInGame(Localization.instance.Get("Purchase failed!"), errorMsg, null, Localization.instance.Get("OK"), string.Empty);
             }
             else
             {
-                BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), shortenMessage, null, Localization.instance.Get("OK"));
+                BLUtility.showPopView(Localization.instance.Get("Purchase failed!"), errorMsg, null, Localization.instance.Get("OK"));
             }
         }
     }

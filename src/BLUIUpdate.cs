@@ -757,10 +757,10 @@ public class BLUIUpdate : MonoBehaviour
 		sliderBar.sliderValue = slideDist / 620f;
 		
 		Vector3 localPos = indicator.transform.localPosition;
-		float way = sliderBar.fullSize.y / 620f;
+		float barPerSlide = sliderBar.fullSize.y / 620f;
 		// The indicator marks the ideal swipe length on the bar. Slide distances are measured on a
 		// 0 to 620 scale and mapped onto the bar's height, starting from its bottom edge.
-		float y = sliderBar.transform.localPosition.y - sliderBar.fullSize.y / 2 + playerShoot.perfectSlideDist * way;
+		float y = sliderBar.transform.localPosition.y - sliderBar.fullSize.y / 2 + playerShoot.perfectSlideDist * barPerSlide;
 		indicator.transform.localPosition = new Vector3(localPos.x, y, localPos.z);
 	}
 

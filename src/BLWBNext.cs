@@ -69,10 +69,10 @@ public class BLWBNext : MonoBehaviour {
 		if (isShowReadyView){
 			BLUtility.setCurrentStage(judgment.level.bigLevel);
 		    BLUtility.setCurrentLevel(judgment.level.bigLevel, judgment.level.littleLevel);
-			GameObject obj = (GameObject)Instantiate(judgment.prefabReadyView);
-			obj.transform.parent = GameObject.Find("Panel").transform;
-			obj.transform.localScale = new Vector3(1,1,1);
-			obj.transform.localPosition = new Vector3(0,0,-2);
+			GameObject readyView = (GameObject)Instantiate(judgment.prefabReadyView);
+			readyView.transform.parent = GameObject.Find("Panel").transform;
+			readyView.transform.localScale = new Vector3(1,1,1);
+			readyView.transform.localPosition = new Vector3(0,0,-2);
 		}
 	}
 }
