@@ -74,7 +74,7 @@ public class BLDataShare
   public bool isNeedLogin()
   {
     // A uid of 0 means no user has logged in yet.
-    return 0 == rcvLogin.game.uid;
+    return BLConstants.INVALIDATED_UID == rcvLogin.game.uid;
   }
   public void unRegisterLoginEvent(BLInterfaceLogin.loginDidFinish callback)
   {
@@ -105,7 +105,7 @@ public class BLDataShare
     {
       return;
     }
-    if (0 != rcvLogin.game.uid)
+    if (BLConstants.INVALIDATED_UID != rcvLogin.game.uid)
     {
       _uploadToken();
     }
@@ -114,7 +114,7 @@ public class BLDataShare
   public void uploadToken(string token)
   {
     this.token = token;
-    if (0 != rcvLogin.game.uid)
+    if (BLConstants.INVALIDATED_UID != rcvLogin.game.uid)
     {
       _uploadToken();
     }
@@ -209,7 +209,7 @@ public class BLDataShare
       BLUserGame clientGame = null;
       // A saved local profile with a nonzero uid wins over the server's copy; otherwise the
       // server's profile is stored locally.
-      if (BLUserGame.deserialize(out clientGame) && clientGame.uid != 0)
+      if (BLUserGame.deserialize(out clientGame) && clientGame.uid != BLConstants.INVALIDATED_UID)
       {
         result.game = clientGame;
       }
