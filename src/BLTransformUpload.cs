@@ -86,9 +86,9 @@ public class BLTransformUpload : BLTransform
 		
 		string token = WWW.EscapeURL(data.accessToken);
 		string nick = WWW.EscapeURL(data.facebookNick);
-		// The expiry date uses the f format (two decimals by default); the friends JSON is not
-		// escaped.
-		string fields = String.Format("facebookuid={0:s}&accesstoken={1:s}&expirationdate={2:f}&fbuids={3:s}&nickname={4:s}",
+		// The expiry date uses the f format with two decimals and a decimal point whatever the
+		// device's language; the friends JSON is not escaped.
+		string fields = String.Format(System.Globalization.CultureInfo.InvariantCulture, "facebookuid={0:s}&accesstoken={1:s}&expirationdate={2:f}&fbuids={3:s}&nickname={4:s}",
 			data.facebookID, token, data.expireDate, data.friendsJson, nick);
 		fields += "&" + BLURL.commonPostFields(data);
 		byte[] postData = System.Text.Encoding.UTF8.GetBytes(fields);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using AndroidSide;
@@ -117,10 +118,17 @@ public class BridgeTests : PlayTest
 		User friend = server.AddPlayer("d2", "Friend", "f1");
 		BLLobbyInit lobby = LoginToLobby();
 
-		Click(lobby.fbButton);
-		Until(() => PopText() != null);
+		// the token's expiry reaches the server in one form on a device that writes a decimal comma
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Click(lobby.fbButton);
+			Until(() => PopText() != null);
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal("Congratulations: Connect facebook success", PopText());
 		Assert.Equal("fb-standin", server.UserByDevice("device-1").FacebookId);
+		Assert.Equal("2000000000.00", server.UserByDevice("device-1").FacebookExpiration);
 		Assert.Equal("Stand-in Player", lobby.nameLabel.Text);
 		Assert.False(lobby.fbButton.activeSelf);
 		Assert.True(lobby.lifeSRButton.activeSelf);

@@ -17,7 +17,7 @@ namespace GameServerStandIn
 	public class User
 	{
 		public long Uid;
-		public string DeviceId, Nick, Session, FacebookId, Token;
+		public string DeviceId, Nick, Session, FacebookId, FacebookExpiration, Token;
 		public long BallId = 1, Level = 1, Wins, Plays;
 		public List<string> FacebookFriends = new List<string>();
 	}
@@ -193,6 +193,7 @@ namespace GameServerStandIn
 					return null;
 				case "/friend/bind/facebook/v1.0":
 					me.FacebookId = f["facebookuid"];
+					me.FacebookExpiration = f.GetValueOrDefault("expirationdate");
 					me.FacebookFriends = Ids(f["fbuids"]);
 					if (!string.IsNullOrEmpty(f.GetValueOrDefault("nickname"))) me.Nick = f["nickname"];
 					reply["USER_GAMEINFO"] = Game(me);
