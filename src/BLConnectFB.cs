@@ -148,7 +148,7 @@ public class BLConnectFB : MonoBehaviour
 		}
 		
 		if(BLDataShare.Instance.isNeedLogin()) {
-			BLDataShare.Instance.registerLoginEvent (new loginDidFinish(loginDidFinishCallback));
+			BLDataShare.Instance.registerLoginEvent (new BLInterfaceLogin.loginDidFinish(loginDidFinishCallback));
 		}
 		else {
 			sendFacebookRequest();
@@ -158,7 +158,7 @@ public class BLConnectFB : MonoBehaviour
 	void OnDisable() {
 		BLFacebook.Instance.unRegisterEvent(new FBLoginDelegate(FBLoginDidFinish));
 		DDWeixin.unRegisterEvent(new WXShareAppLinkDelegate(WXShareAppLinkDidFinish));
-		BLDataShare.Instance.unRegisterLoginEvent(new loginDidFinish(loginDidFinishCallback));
+		BLDataShare.Instance.unRegisterLoginEvent(new BLInterfaceLogin.loginDidFinish(loginDidFinishCallback));
 	}
 
 }

@@ -1,4 +1,3 @@
-global using loginDidFinish = BLInterfaceLogin.loginDidFinish;
 using UnityEngine;
 
 public delegate void askLifeDidFinish(BLInterface net, BLRcv result);

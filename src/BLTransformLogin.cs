@@ -8,7 +8,7 @@ using System.Collections;
 /// </summary>
 public class BLTransformLogin : BLTransform
 {
-	public loginDidFinish loginDelegate = null;
+	public BLInterfaceLogin.loginDidFinish loginDelegate = null;
 	
 	public void login(BLSendLogin data)
 	{
