@@ -29,7 +29,7 @@ public class BLConnectFB : MonoBehaviour
 			gameObject.GetComponentInChildren<UISysFontLabel>().Text = Localization.instance.Get("Ask friends");
 			gameObject.GetComponentInChildren<UISysFontLabel>().Update();
 			DDFacebook.sendRequest (string.Empty, string.Empty, string.Empty, Localization.instance.Get("I'm out of lives, could you please send me one?"),
-				string.Empty, new FBSendRequstDelegate(FBSendRequstDidFinish));
+				string.Empty, new FBSendRequestDelegate(FBSendRequestDidFinish));
 		}
 		else {
 			if (BLDataShare.Instance.IsPlayingGame){
@@ -48,7 +48,7 @@ public class BLConnectFB : MonoBehaviour
 		}
 	}
 
-	void FBSendRequstDidFinish(string error, string friendsJsonArray) {
+	void FBSendRequestDidFinish(string error, string friendsJsonArray) {
 
 		if(string.IsNullOrEmpty(error) && !string.IsNullOrEmpty(friendsJsonArray)){
 			if (friendsJsonArray != "[]"){
@@ -78,7 +78,7 @@ public class BLConnectFB : MonoBehaviour
 	void sendFacebookRequest() {
 		if (DDFacebook.isSessionOpen()) {
 			DDFacebook.sendRequest (string.Empty, string.Empty, string.Empty, Localization.instance.Get("I'm out of lives, could you please send me one?"),
-				string.Empty, new FBSendRequstDelegate(FBSendRequstDidFinish));
+				string.Empty, new FBSendRequestDelegate(FBSendRequestDidFinish));
 		}
 		else {
 			BLFacebook.Instance.login (new FBLoginDelegate(FBLoginDidFinish));

@@ -9,7 +9,7 @@ public class BLInviteFriend : MonoBehaviour  {
 	{
 		if (DDFacebook.isSessionOpen()) {
 			DDFacebook.sendRequest(string.Empty, string.Empty, string.Empty, Localization.instance.Get("Invite Friends Tips"),
-				string.Empty, new FBSendRequstDelegate(FBSendRequstDidFinish));
+				string.Empty, new FBSendRequestDelegate(FBSendRequestDidFinish));
 		}
 		else {
 			BLFacebook.Instance.login(new FBLoginDelegate(FBLoginDidFinish));
@@ -17,7 +17,7 @@ public class BLInviteFriend : MonoBehaviour  {
 	}
 	
 		
-	void FBSendRequstDidFinish(string error, string friendsJsonArray) {
+	void FBSendRequestDidFinish(string error, string friendsJsonArray) {
 		
 	}
 
@@ -27,7 +27,7 @@ public class BLInviteFriend : MonoBehaviour  {
         if (string.IsNullOrEmpty(error))
         {
             DDFacebook.sendRequest(string.Empty, string.Empty, string.Empty, Localization.instance.Get("Invite Friends Tips"),
-                string.Empty, new FBSendRequstDelegate(FBSendRequstDidFinish));
+                string.Empty, new FBSendRequestDelegate(FBSendRequestDidFinish));
         }
         else
         {

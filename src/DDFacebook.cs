@@ -3,7 +3,7 @@ using UnityEngine;
 using LitJson;
 
 public delegate void FBLoginDelegate(string error, string uid, string nick, string avatar, string gender, string accessToken, double expirationDate);
-public delegate void FBSendRequstDelegate(string error, string friendsJsonArray);
+public delegate void FBSendRequestDelegate(string error, string friendsJsonArray);
 
 /// <summary>
 /// Facebook bridge. The static calls go to the Android side; its answers arrive by name at the
@@ -15,8 +15,8 @@ public class DDFacebook : MonoBehaviour
 	private const string JniCL = "com.cocos2d.fendetec.template.DDJni";
 
 	private static FBLoginDelegate loginDelegate;
-	private static FBSendRequstDelegate friendsDelegate;
-	private static FBSendRequstDelegate requestDelegate;
+	private static FBSendRequestDelegate friendsDelegate;
+	private static FBSendRequestDelegate requestDelegate;
 
 	public static bool isSessionOpen() {
 		using (AndroidJavaClass obj = new AndroidJavaClass (JniCL)) {
@@ -31,14 +31,14 @@ public class DDFacebook : MonoBehaviour
 		}
 	}
 
-	public static void getFriends(FBSendRequstDelegate callback) {
+	public static void getFriends(FBSendRequestDelegate callback) {
 		friendsDelegate = callback;
 		using (AndroidJavaClass obj = new AndroidJavaClass (JniCL)) {
 			obj.CallStatic ("fbGetFriends");
 		}
 	}
 
-	public static void sendRequest(string to, string title, string data, string message, string filters, FBSendRequstDelegate callback) {
+	public static void sendRequest(string to, string title, string data, string message, string filters, FBSendRequestDelegate callback) {
 		requestDelegate = callback;
 		using (AndroidJavaClass obj = new AndroidJavaClass (JniCL)) {
 			obj.CallStatic ("fbSendRequest", to, title, data, message, filters);
@@ -61,18 +61,18 @@ public class DDFacebook : MonoBehaviour
 	}
 
 	void fbGetFriendsDidFinish(string message) {
-		FBSendRequstDelegate callback = friendsDelegate;
+		FBSendRequestDelegate callback = friendsDelegate;
 		friendsDelegate = null;
 		answerFriends(callback, message);
 	}
 
 	void fbSendRequestDidFinish(string message) {
-		FBSendRequstDelegate callback = requestDelegate;
+		FBSendRequestDelegate callback = requestDelegate;
 		requestDelegate = null;
 		answerFriends(callback, message);
 	}
 
-	static void answerFriends(FBSendRequstDelegate callback, string message) {
+	static void answerFriends(FBSendRequestDelegate callback, string message) {
 		JsonData data = JsonMapper.ToObject(message);
 		if (null != callback) {
 			callback(field(data, "error"), data.Keys.Contains("friends") ? data["friends"].ToJson() : null);
