@@ -59,13 +59,13 @@ public class BLConstants
 	public const string	PREFS_NO_AD						="PREFS_NO_AD";
 	public const string	PREFS_SPECIAL_ENABLE			="PREFS_SPECIAL_ENABLE";
 	public const string	PREFS_SECONDS_PER_WHISTLE		="PREFS_SECONDS_PER_WHISTLE";
-	public const string	PREFS_FACEBOOK_BLIND			="PREFS_FACEBOOK_BLIND";
+	public const string	PREFS_FACEBOOK_BIND			="PREFS_FACEBOOK_BLIND";	//saved key, spelt as first stored
 	public const string	PREFS_FACEBOOK_NICK				="PREFS_FACEBOOK_NICK";
 	public const string	PREFS_FACEBOOK_AVATAR			="PREFS_FACEBOOK_AVATAR";
 	public const string	PREFS_MUSIC_STATUS				="PREFS_MUSIC_STATUS";
 	public const string PREFS_SOUND_STATUS				="PREFS_SOUND_STATUS";
 	public const string PREFS_CB_APP_TIME				="PREFS_CB_APP_TIME";
-	public const string PREFS_CB_APP_COUND				="PREFS_CB_APP_COUND";
+	public const string PREFS_CB_APP_COUNT				="PREFS_CB_APP_COUND";	//saved key, spelt as first stored
 	/// <summary>
 	/// Holds the first non-empty ID BLSendLogin sends, so later logins reuse it.
 	/// </summary>

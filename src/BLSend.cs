@@ -94,7 +94,7 @@ public class BLSendIapVerify: BLSend
 //facebook
 public class BLSendFacebookBind: BLSend
 {
-	//facebook blind
+	//facebook bind
 	public double	expireDate;
 	public string	facebookID;
 	public string	facebookNick;
