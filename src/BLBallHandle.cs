@@ -52,8 +52,8 @@ public class BLBallHandle : MonoBehaviour
 	/// <summary>
 	/// 真正碰撞 进筐的速度
 	/// </summary>
-	Vector3 v0_new = Vector3.zero;
-	Vector3 v1_new = Vector3.zero;
+	Vector3 hoopEnterVelocity = Vector3.zero;
+	Vector3 hoopExitVelocity = Vector3.zero;
 	
 	private BLJudgment judgment;
 	
@@ -140,8 +140,8 @@ public class BLBallHandle : MonoBehaviour
 			// A new Random made each frame can repeat results when made close together. Only
 			// indexes 0 to 2 are used, so shootSounds needs at least three clips.
 			System.Random rand = new System.Random();
-			int num = rand.Next(3);
-			this.audio.clip = this.shootSounds[num];
+			int soundIndex = rand.Next(3);
+			this.audio.clip = this.shootSounds[soundIndex];
 			this.audio.Play();			
 		}
 		
@@ -202,18 +202,18 @@ public class BLBallHandle : MonoBehaviour
 							// After normalizing, the dot product is the cosine of the angle
 							// between velocities before and after the rim hit; a turn of 15
 							// degrees or more (dot at or below about 0.966) counts as a score.
-							v0_new.Normalize();
-							v1_new.Normalize();
+							hoopEnterVelocity.Normalize();
+							hoopExitVelocity.Normalize();
 							
-							if( Vector3.Dot(v0_new, v1_new) <= Mathf.Cos(15 * Mathf.Deg2Rad) )
+							if( Vector3.Dot(hoopEnterVelocity, hoopExitVelocity) <= Mathf.Cos(15 * Mathf.Deg2Rad) )
 							{
 								hasJudgeScore = true;
 							}
 							
 							playerShoot.criticalValue = Mathf.Cos(15 * Mathf.Deg2Rad);
-							playerShoot.actualValue = Vector3.Dot(v0_new, v1_new);
-							playerShoot.v0 = v0_new;
-							playerShoot.v1 = v1_new;
+							playerShoot.actualValue = Vector3.Dot(hoopEnterVelocity, hoopExitVelocity);
+							playerShoot.v0 = hoopEnterVelocity;
+							playerShoot.v1 = hoopExitVelocity;
 						}
 						
 						if (hasCollideWithHoopSure)
@@ -410,7 +410,7 @@ public class BLBallHandle : MonoBehaviour
 		{
 			hasCollideWithHoop = true;
 			hasCollideWithHoopSustain = true;
-			v0_new = v0;
+			hoopEnterVelocity = v0;
 			
 			this.audio.clip = this.collideHoop;
 			this.audio.Play();
@@ -430,14 +430,14 @@ public class BLBallHandle : MonoBehaviour
 		{
 			hasCollideWithHoopSustain = false;
 			v1 = this.rigidbody.velocity;
-			v1_new = v1;
+			hoopExitVelocity = v1;
 			
-			playerShoot.exitActualValue = Vector3.Dot(v0_new.normalized, v1_new.normalized);
+			playerShoot.exitActualValue = Vector3.Dot(hoopEnterVelocity.normalized, hoopExitVelocity.normalized);
 			playerShoot.exitCriticalValue = Mathf.Cos( playerShoot.myAngle * Mathf.Deg2Rad );
 			
 			// A turn of at least 5 degrees through the rim is enough, a looser test than the 15
 			// degree one used when scoring.
-			if( Vector3.Dot(v0_new.normalized, v1_new.normalized) <= Mathf.Cos(5 * Mathf.Deg2Rad) )
+			if( Vector3.Dot(hoopEnterVelocity.normalized, hoopExitVelocity.normalized) <= Mathf.Cos(5 * Mathf.Deg2Rad) )
 			{
 				hasCollideWithHoopSure = true;
 			}

@@ -342,10 +342,10 @@ public class BLJudgment : MonoBehaviour
         {
             hasScore4 = false;
             System.Random rnd = new System.Random();
-            int i = rnd.Next(4);
-            audio.clip = cheers[i];
+            int cheerIndex = rnd.Next(4);
+            audio.clip = cheers[cheerIndex];
             audio.Play();
-            cheer_sound_id = i + 1;
+            cheer_sound_id = cheerIndex + 1;
         }
 
         isComboStateLast = isComboState;

@@ -589,19 +589,19 @@ public class BLUIUpdate : MonoBehaviour
 				resultPos.x -= 1000f;
 				guideResultText.localPosition = resultPos;
 				
-				UILabel labelA = guideResultText.Find ("GuideTitle").GetComponent<UILabel> ();
-				UILabel labelB = guideResultText.Find ("GuideText").GetComponent<UILabel> ();
+				UILabel resultTitleLabel = guideResultText.Find ("GuideTitle").GetComponent<UILabel> ();
+				UILabel resultTextLabel = guideResultText.Find ("GuideText").GetComponent<UILabel> ();
 				
 				if (judgment.shootResult == BLShootResult.NoneScore) {
-					labelA.text = "Unsuccesful!";
-					labelB.text = "Tap screen to try again!";
+					resultTitleLabel.text = "Unsuccesful!";
+					resultTextLabel.text = "Tap screen to try again!";
 					
 					guideResultTitle_sys .Text=Localization.instance.Get("Unsuccessful");
 					guideResultText_sys  .Text=Localization.instance.Get("Tap screen to try again");
 					trySuccess = false;
 				} else {
-					labelA.text = "Congratulations!";
-					labelB.text = "Tap screen to continue!";
+					resultTitleLabel.text = "Congratulations!";
+					resultTextLabel.text = "Tap screen to continue!";
 					guideResultTitle_sys .Text=Localization.instance.Get("Congratulations");
 					guideResultText_sys  .Text=Localization.instance.Get("Tap screen to continue");
 					
