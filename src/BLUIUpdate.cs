@@ -701,13 +701,13 @@ public class BLUIUpdate : MonoBehaviour
 			// example, with thresholds 100 and 200 and a score of 150, the value is 1/3 + 50/100 *
 			// 1/3 = 0.5. If the two thresholds are equal, this branch is never reached, because a
 			// score below both would already match the first branch.
-			scoreSlider.sliderValue = 1f / 3f + ((float)judgment.currentScore - (float)judgment.level.oneStarScore) / (judgment.level.twoStarScore - judgment.level.oneStarScore) * (1.0f / 3.0f);
+			scoreSlider.sliderValue = 1f / 3f + ((float)judgment.currentScore - judgment.level.oneStarScore) / (judgment.level.twoStarScore - judgment.level.oneStarScore) * (1.0f / 3.0f);
 			starLevel = 1;
 		} else if (judgment.currentScore < judgment.level.threeStarScore) {
 			// The last third runs from the two-star to the three-star threshold. For example, with
 			// thresholds 200 and 300 and a score of 250, the value is 2/3 + 50/100 * 1/3, about
 			// 0.833.
-			scoreSlider.sliderValue = 2f / 3f + ((float)judgment.currentScore - (float)judgment.level.twoStarScore) / (judgment.level.threeStarScore - judgment.level.twoStarScore) * (1.0f / 3.0f);
+			scoreSlider.sliderValue = 2f / 3f + ((float)judgment.currentScore - judgment.level.twoStarScore) / (judgment.level.threeStarScore - judgment.level.twoStarScore) * (1.0f / 3.0f);
 			starLevel = 2;
 		} else {
 			scoreSlider.sliderValue = 1f;
