@@ -407,12 +407,12 @@ public class BLJudgment : MonoBehaviour
             hasNewRecord = true;
 			highScore = currentScore;
             BLUtility.setHighScoreOfLevel(level.bigLevel, level.littleLevel, currentScore);
-			BLSendLevelScore mBLSendLevelScore = new BLSendLevelScore((uint)level.bigLevel, (uint)level.littleLevel);
-			mBLSendLevelScore.fillData();
-			mBLSendLevelScore.score=(uint)currentScore;
+			BLSendLevelScore scoreData = new BLSendLevelScore((uint)level.bigLevel, (uint)level.littleLevel);
+			scoreData.fillData();
+			scoreData.score=(uint)currentScore;
 			BLInterfaceRanking net = new BLInterfaceRanking(this.gameObject);
             net.uploadScoreDelegate = this.uploadScoreDidFinish;
-			net.uploadScore(mBLSendLevelScore);
+			net.uploadScore(scoreData);
 			BLUtility.setBreakRecordLevel(level.bigLevel, level.littleLevel, true);
 		}
 		else
@@ -427,9 +427,9 @@ public class BLJudgment : MonoBehaviour
 	}
 	
 	void uploadScoreDidFinish(BLInterface net, BLRcv result){
-		BLTransformRanking mBLTransformRanking = this.gameObject.GetComponent<BLTransformRanking>();
-		if(null!=mBLTransformRanking){
-			Destroy(mBLTransformRanking);
+		BLTransformRanking transformRanking = this.gameObject.GetComponent<BLTransformRanking>();
+		if(null!=transformRanking){
+			Destroy(transformRanking);
 		}
 	}
 

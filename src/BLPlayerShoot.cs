@@ -247,7 +247,7 @@ public class BLPlayerShoot : MonoBehaviour
 		// 初始化滑动距离
 		this.slideDist = 0.0f;
 		this.slideDistTouch = 0.0f;
-	} // end ChangePlayerposition()
+	} // end ChangePlayerPosition()
 	
 	public void PrepareBall()
 	{

@@ -44,9 +44,7 @@ public class BLTransformRanking : BLTransform
 	{	
 		// A cached ranking page is reused for 600 seconds, so newly uploaded scores show up only
 		// after it expires.
-		double cacheInterval = BLConstants.CACHE_EXPIRED_SECONDS;
-		
-		if (!BLCache.isFileExpired(cacheKey, cacheInterval)) {
+		if (!BLCache.isFileExpired(cacheKey, BLConstants.CACHE_EXPIRED_SECONDS)) {
 			return BLCache.textsForKey(cacheKey);
 		} else {
 			return null;
